@@ -1,0 +1,61 @@
+using UnityEngine;
+using Pokkt;
+
+/// <summary>
+/// Sends PokktWatched with true when a video is skipped and false when it is completed. Sends
+/// SetPokktCached once a download finishes.
+/// </summary>
+public class PokktCS : MonoBehaviour
+{
+	public TextMesh StatusMessage;
+	public Renderer buttonVideo;
+
+	void Awake (){
+		// These are shared PokktManager settings. If PokktScript also runs, whichever Awake runs
+		// last sets them, including the skip time.
+		PokktManager.SecurityKey 	= "YOUR_POKKT_SECURITY_KEY";
+		PokktManager.ApplicationId 	= "YOUR_POKKT_APPLICATION_ID";
+		PokktManager.UserId 		= "123456";
+		PokktManager.IntegrationType = "0";
+		PokktManager.GetInstance().AutoCaching = true;
+		PokktManager.GetInstance().SetThirdPartyUserId("123456");
+		PokktManager.GetInstance().SetDefaultSkipTime("15");
+
+		PokktManager.GetInstance().Dispathcer.VideoClosedEvent += (string message) => {
+		};
+		
+		PokktManager.GetInstance().Dispathcer.VideoSkippedEvent += (string message) => {	
+			this.gameObject.SendMessage("PokktWatched", true);
+		};
+		
+		PokktManager.GetInstance().Dispathcer.VideoCompletedEvent += (string message) => {	
+			this.gameObject.SendMessage("PokktWatched", false);
+		};
+		
+		PokktManager.GetInstance().Dispathcer.DownloadCompletedEvent += (string message) => {	
+			this.gameObject.SendMessage("SetPokktCached", true);
+		};
+	}
+	// Use this for initialization
+	void Start ()
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+	
+	public void StartCaching (){
+	}
+	
+	public void StartPlaying (){
+		// If no video is available, nothing plays and no message is sent.
+		if(PokktManager.GetInstance().IsVideoAvailable()){
+			PokktManager.GetInstance().GetVideoWithIntent ();	
+		}
+		
+	}
+}
