@@ -1335,7 +1335,7 @@ public class Game2ManagerScript : MonoBehaviour
                 treeParticle.Play();
                 yield return new WaitForSeconds(0.1f);
                 tree.transform.position = new Vector3(tree.transform.position.x - 0.1f, tree.transform.position.y, tree.transform.position.z);
-                if (score > 10 && score < 30)
+                if (score > 10 && score <= 30)
                     tree.sprite = Sprite.Create(treeTexture[0], new Rect(0, 0, 512, 512), new Vector2(0.5f, 0.5f), 65);
             }
         }
@@ -1407,6 +1407,7 @@ public class Game2ManagerScript : MonoBehaviour
                     spiritBall.GetComponent<AudioSource>().clip = spiritAudio[UnityEngine.Random.Range(0, spiritAudio.Length)];
                     spiritBall.GetComponent<AudioSource>().Play();
                 }
+                copinkScript.OnTrig(layer);
             }
         }
         else if (layer >= 15 && layer <= 17)    // Pocink Flip

@@ -1041,6 +1041,7 @@ public class GameManagerScript : MonoBehaviour {
 					spiritBall.GetComponent<AudioSource>().clip = spiritAudio[Random.Range(0, spiritAudio.Length)];
 					spiritBall.GetComponent<AudioSource>().Play();
 				}
+				copinkScript.OnTrig(layer);
 			}
 		} else if(layer >= 15 && layer <= 17) {
 			if(ballSpeed > 0) {

@@ -195,6 +195,19 @@ public class ShopAssets : IStoreAssets {
 public class IAPCS : MonoBehaviour {
 	private void Start () {
 		SoomlaStore.Initialize(new ShopAssets());
+		StoreEvents.OnMarketPurchase += OnMarketPurchase;
+	}
+
+	private void OnDestroy () {
+		StoreEvents.OnMarketPurchase -= OnMarketPurchase;
+	}
+
+	/// <summary>
+	/// A paid pack credits its currency amount through the Spirit counter, which saves it.
+	/// </summary>
+	private void OnMarketPurchase(PurchasableVirtualItem item, string payload, System.Collections.Generic.Dictionary<string, string> extra){
+		SpiritCurrencyScript spiritCurrency = (SpiritCurrencyScript)FindObjectOfType(typeof(SpiritCurrencyScript));
+		if (spiritCurrency) spiritCurrency.SetPlus(((VirtualCurrencyPack)item).CurrencyAmount);
 	}
 
 	public void BuySpirit(string itemId){
