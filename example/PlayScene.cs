@@ -258,8 +258,8 @@ namespace Example
 			c.animBody = c.body.gameObject.AddComponent<Animator>();
 			c.headSprite = Sprites("copinkHead", 4);
 			c.bodySprite = Sprites("copinkBody", 5);
-			c.coponkHeadSprite = Sprites("coponkHead", 4);
-			c.coponkBodySprite = Sprites("coponkBody", 5);
+			c.coponkHeadSprite = Sprites("swapHead", 4);
+			c.coponkBodySprite = Sprites("swapBody", 5);
 			c.shadow = Sprite("copinkShadow", null, -2.75f, -0.3f, 19.5f, false).transform;
 			c.pocongParticle = Obj("copinkParticle", go.transform, 0, -0.5f).AddComponent<ParticleSystem>();
 			c.panorama = Obj("copinkPanorama", null, 0, 0, 24);
@@ -283,8 +283,8 @@ namespace Example
 			p.animHand = p.hand.AddComponent<Animator>();
 			p.headSprite = Sprites("pocinkHead", 3);
 			p.bodySprite = Sprites("pocinkBody", 6);
-			p.coponkHeadSprite = Sprites("coponkHead", 3);
-			p.coponkBodySprite = Sprites("coponkBody", 6);
+			p.coponkHeadSprite = Sprites("swapHead", 3);
+			p.coponkBodySprite = Sprites("swapBody", 6);
 			p.shadow = Sprite("pocinkShadow", null, 2.5f, -0.3f, 19, false).transform;
 			p.pocongParticle = Obj("pocinkParticle", go.transform, 0, -0.5f).AddComponent<ParticleSystem>();
 			p.sweatParticle = Obj("sweatParticle", go.transform, 0, 0.8f).AddComponent<ParticleSystem>();

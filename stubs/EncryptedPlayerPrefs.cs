@@ -11,7 +11,7 @@ using System.Text;
 public static class EncryptedPlayerPrefs
 {
 	// Fixed secret of this stand-in; the AES key and the check key are both derived from it.
-	private static readonly byte[] Secret = SHA256.HashData(Encoding.UTF8.GetBytes("copong stand-in prefs secret v1"));
+	private static readonly byte[] Secret = SHA256.HashData(Encoding.UTF8.GetBytes("stand-in prefs secret v1"));
 
 	/// <summary>Nothing to set up: the cipher key is fixed in this file.</summary>
 	public static void Init()
