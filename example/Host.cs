@@ -23,6 +23,8 @@ namespace Example
 			Pokkt.PokktManager.ResetStandIn();
 			Prime31.FacebookAndroid.ResetStandIn();
 			Soomla.Store.Market.PaysForTests = false;
+			// A new start of the program: no handler of an earlier run is still subscribed.
+			Soomla.Store.StoreEvents.OnMarketPurchase = delegate { };
 			Engine.SceneBuilder = Scenes.Build;
 			if (Engine.LoadScene(scene)) return true;
 			Engine.Print("error: no scene named " + scene + " (ModeScene, GameScene, SelectScene, Game2Scene, PayScene, PokktScene)");

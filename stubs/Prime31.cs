@@ -33,6 +33,11 @@ namespace Prime31
 		internal static readonly List<string> Permissions = new List<string>();
 		// Scores posted through "me/scores", by user id.
 		internal static readonly Dictionary<string, (string Name, int Score)> Scores = new Dictionary<string, (string, int)>();
+		/// <summary>
+		/// STAND-IN ONLY (tests): while true, reauthorize grants nothing, as when the player keeps
+		/// declining the publish permissions. Only a test sets it; ResetStandIn clears it.
+		/// </summary>
+		public static bool RefusesPublishForTests;
 
 		/// <summary>
 		/// Starts the service. With openSession true and an account on the device, a session opens
@@ -66,7 +71,7 @@ namespace Prime31
 		public static void reauthorizeWithPublishPermissions(string[] permissions, FacebookSessionDefaultAudience defaultAudience)
 		{
 			UnityEngine.Engine.Print("facebook: reauthorize " + string.Join(",", permissions));
-			if (UserId == null)
+			if (UserId == null || RefusesPublishForTests)
 				return;
 			foreach (string permission in permissions)
 				if (!Permissions.Contains(permission))
@@ -94,6 +99,7 @@ namespace Prime31
 			UserName = null;
 			Permissions.Clear();
 			Scores.Clear();
+			RefusesPublishForTests = false;
 		}
 	}
 

@@ -99,12 +99,13 @@ namespace UnityEngine
 			else ForEach(go, b => b.coroutines.Clear());
 		}
 
+		// The object itself and the children that follow its active state.
 		static void ForEach(GameObject go, Action<MonoBehaviour> action)
 		{
-			if (!go.activeSelf) return;
 			foreach (Component c in go.components.ToList())
 				if (c is MonoBehaviour && !c.destroyed) action((MonoBehaviour)c);
-			foreach (Transform child in go.transform.children.ToList()) ForEach(child.gameObject, action);
+			foreach (Transform child in go.transform.children.ToList())
+				if (child.gameObject.activeSelf) ForEach(child.gameObject, action);
 		}
 
 		static void AwakeAll(GameObject go) { ForEach(go, b => { if (!b.awoken) Awake(b); }); }
