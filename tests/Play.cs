@@ -18,6 +18,7 @@ static class Play
 		Environment.SetEnvironmentVariable("GAME_DATA", dir);
 		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Environment.SetEnvironmentVariable("RANDOM_SEED", "1");
+		UnityEngine.Engine.Reset();
 		return dir;
 	}
 
