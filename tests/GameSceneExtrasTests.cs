@@ -168,9 +168,9 @@ public class GameSceneExtrasTests
 	{
 		Play.Fresh("GameScene", "wait 1");
 		GameObject gm = Manager();
-		gm.SendMessage("ErrorReturn", new string('a', 20));
-		gm.SendMessage("ErrorReturn", new string('b', 50));
-		Assert.Equal(new string('a', 20) + new string('b', 10) + "\n" + new string('b', 30) + "\n" + new string('b', 10), Text("errorLog"));
+		gm.SendMessage("ErrorReturn", new string('a', 40));
+		gm.SendMessage("ErrorReturn", new string('b', 45));
+		Assert.Equal(new string('a', 30) + "\n" + new string('a', 10) + new string('b', 20) + "\n" + new string('b', 25), Text("errorLog"));
 		gm.SendMessage("ErrorReturn", new string('c', 200));
 		string full = Text("errorLog");
 		Assert.True(full.Length >= 240, full);

@@ -1436,7 +1436,7 @@ public class Game2ManagerScript : MonoBehaviour
         // characters per line.
         if (texts[7].text.Length < 240)
         {
-            string sBuild = texts[7].text + error;
+            string sBuild = texts[7].text.Replace("\n", "") + error;
             texts[7].text = "";
             while (true)
             {

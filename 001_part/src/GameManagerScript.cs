@@ -1060,7 +1060,7 @@ public class GameManagerScript : MonoBehaviour {
 		// Errors are appended only while the text stays under 240 characters, rewrapped every 30
 		// characters.
 		if(texts[7].text.Length < 240) {
-			var str = texts[7].text + error;
+			var str = texts[7].text.Replace("\n", "") + error;
 			texts[7].text = "";
 			while(true) {
 				if(str.Length >= 30) texts[7].text += str.Substring(0, 30) + "\n";
