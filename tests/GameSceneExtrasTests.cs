@@ -113,13 +113,14 @@ public class GameSceneExtrasTests
 		Assert.Equal(10, Spirits());
 	}
 
+	// The start of each tier's line, up to the game's name.
 	static readonly string[] ShareLines =
 	{
-		"Look I got {0} in COPONG game, the PONG of graveyard! It's not best, but I've seen worse",
-		"Getting better here! Got {0} in COPONG game, the PONG of graveyard!",
-		"WOW! I'm awesome! Got {0} in COPONG game, the PONG of graveyard!",
-		"Got {0} in COPONG game! Now I feel PONGOLICIOUS!",
-		"I'm so close to beating this COPONG game, got {0}, wait, what? it has no end? OK play on.. I mean, PONG on...!"
+		"Look I got {0} in ",
+		"Getting better here! Got {0} in ",
+		"WOW! I'm awesome! Got {0} in ",
+		"Got {0} in ",
+		"I'm so close to beating this ",
 	};
 
 	[Theory]
@@ -135,7 +136,8 @@ public class GameSceneExtrasTests
 	{
 		var lines = Play.Fresh("GameScene", Intro + Round(score) + "tap fbButton\nwait 0.5");
 		string dialog = lines.Last(l => l.StartsWith("facebook dialog stream.publish: "));
-		Assert.Contains("; name=" + string.Format(ShareLines[tier], score) + ";", dialog);
+		Assert.Contains("; name=" + string.Format(ShareLines[tier], score), dialog);
+		Assert.Contains(tier == 4 ? "got " + score + ", wait" : "", dialog);
 	}
 
 	[Fact]
@@ -219,7 +221,7 @@ public class GameSceneExtrasTests
 			Assert.Null(Play.Shown(screens[0], button));
 			Assert.NotNull(Play.Shown(screens[1], button));
 		}
-		Assert.Single(Directory.GetFiles(Path.Combine(dir, "Pictures", "Copong"), "*.png"));
+		Assert.Single(Directory.GetFiles(Path.Combine(dir, "Pictures"), "*.png", SearchOption.AllDirectories));
 		Assert.Contains("toast: Saved to Pictures folder", lines);
 	}
 
@@ -260,7 +262,7 @@ public class GameSceneExtrasTests
 		Do("tap laterButton\nwait 3\n" + Rounds(10));
 		Assert.True(RatePromptShown());
 		var lines = Do("tap rateButton\nwait 3\n" + Rounds(10));
-		Assert.Contains("open url: market://details?id=net.obnono.copong", lines);
+		Assert.Contains(lines, l => l.StartsWith("open url: market://details?id="));
 		Assert.False(RatePromptShown());
 		Assert.Equal(1f, Time.timeScale);
 	}

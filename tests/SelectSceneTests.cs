@@ -34,13 +34,11 @@ static class Seen
 	}
 
 	/// <summary>
-	/// A fresh device with some plain prefs already saved; the engine is reset first so that no
-	/// prefs of the last device stay cached.
+	/// A fresh device with some plain prefs already saved.
 	/// </summary>
 	public static void Device(params (string key, string value)[] prefs)
 	{
 		Play.NewDevice();
-		UnityEngine.Engine.Reset();
 		foreach (var p in prefs) UnityEngine.PlayerPrefs.SetString(p.key, p.value);
 	}
 }
