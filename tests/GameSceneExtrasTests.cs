@@ -300,6 +300,16 @@ public class GameSceneExtrasTests
 		Assert.Equal(mode == 3, Play.Shown(lines, "panoramaHalloween") != null);
 	}
 
+	[Fact]
+	public void InValentineTheCopinkReturnsTheBallInItsHitPoseWithoutAPoint()
+	{
+		Play.NewDevice();
+		PlayerPrefs.SetInt("mode", 1);
+		var lines = Play.Run("GameScene", Intro + "tap\nwait 0.2\nhit tree\nhit copink\nshow");
+		Assert.Contains("sprite copinkBody4 ", Play.Shown(lines, "copinkBody"));
+		Assert.Equal("0", Text("score"));
+	}
+
 	[Theory]
 	[InlineData("2015-12-13 20:00:00", "log: Christmas", "xmasTree santa")]
 	[InlineData("2015-11-13 13:00:00", "log: Friday the 13th", "cat")]
