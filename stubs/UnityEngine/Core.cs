@@ -86,8 +86,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
-		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
+		public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null); }
+		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value); }
 	}
 
 	public class Component : Object

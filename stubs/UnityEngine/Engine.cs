@@ -134,11 +134,9 @@ namespace UnityEngine
 		}
 
 		// Runs a script's method; an exception is printed and the frame goes on, as in Unity.
-		static bool Call(MonoBehaviour b, string name, object argument = null, bool hasArgument = false)
+		static bool Call(MonoBehaviour b, string name, object argument = null)
 		{
-			MethodInfo m = Find(b.GetType(), name, hasArgument && argument != null ? argument.GetType() : null);
-			if (m == null && hasArgument && argument == null)
-				m = b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 1);
+			MethodInfo m = Find(b.GetType(), name, argument == null ? null : argument.GetType());
 			if (m == null) return false;
 			try
 			{
@@ -156,14 +154,14 @@ namespace UnityEngine
 			Print("exception: " + e.GetType().Name + ": " + e.Message + " " + where.Trim());
 		}
 
-		internal static void SendMessage(GameObject go, string name, object value, bool hasValue)
+		internal static void SendMessage(GameObject go, string name, object value)
 		{
 			if (!go || !go.activeInHierarchy) return;
 			bool received = false;
 			foreach (Component c in go.components.ToList())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b != null && !b.destroyed) received |= Call(b, name, value, hasValue);
+				if (b != null && !b.destroyed) received |= Call(b, name, value);
 			}
 			if (!received) Print("error: SendMessage " + name + " has no receiver!");
 		}
@@ -327,8 +325,8 @@ namespace UnityEngine
 			{
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b == null || b.destroyed) continue;
-				if (trigger) Call(b, "OnTriggerEnter2D", other, true);
-				else Call(b, "OnCollisionEnter2D", new Collision2D(other), true);
+				if (trigger) Call(b, "OnTriggerEnter2D", other);
+				else Call(b, "OnCollisionEnter2D", new Collision2D(other));
 			}
 		}
 
