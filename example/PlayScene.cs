@@ -210,19 +210,35 @@ namespace Example
 			return k;
 		}
 
-		static PocongScript Pocong()
+		/// <summary>
+		/// A player on the ground: a body that jumps, a sound, an animated head and body; with a
+		/// head layer, its head, body and leg are the ball's triggers on that layer and the next two.
+		/// </summary>
+		static GameObject Player(string name, float x, float z, bool active, int headLayer, out SpriteRenderer head, out SpriteRenderer body)
 		{
-			GameObject go = Obj("pocong", null, -2.5f, 0.5f, 19);
+			GameObject go = Obj(name, null, x, 0.5f, z, active);
 			go.AddComponent<Rigidbody2D>();
 			Audio(go);
+			head = Sprite(name + "Head", go.transform, 0, 0.6f);
+			body = Sprite(name + "Body", go.transform, 0, 0);
+			head.gameObject.AddComponent<Animator>();
+			body.gameObject.AddComponent<Animator>();
+			if (headLayer == 0) return go;
+			Box(head.gameObject, headLayer, true, 0.3f);
+			Box(body.gameObject, headLayer + 1, true, 0.3f);
+			Box(Obj(name + "Leg", go.transform, 0, -0.4f), headLayer + 2, true, 0.3f);
+			return go;
+		}
+
+		static PocongScript Pocong()
+		{
+			SpriteRenderer head, body;
+			GameObject go = Player("pocong", -2.5f, 19, true, 11, out head, out body);
 			PocongScript p = go.AddComponent<PocongScript>();
-			p.head = Sprite("pocongHead", go.transform, 0, 0.6f);
-			p.body = Sprite("pocongBody", go.transform, 0, 0);
-			Box(p.head.gameObject, 11, true, 0.3f);
-			Box(p.body.gameObject, 12, true, 0.3f);
-			Box(Obj("pocongLeg", go.transform, 0, -0.4f), 13, true, 0.3f);
-			p.animHead = p.head.gameObject.AddComponent<Animator>();
-			p.animBody = p.body.gameObject.AddComponent<Animator>();
+			p.head = head;
+			p.body = body;
+			p.animHead = p.head.GetComponent<Animator>();
+			p.animBody = p.body.GetComponent<Animator>();
 			p.hand = Obj("pocongHand", go.transform, 0.3f, 0, 0, false);
 			p.legTrail = Obj("legTrail", go.transform, 0, -0.4f, 0, false).AddComponent<TrailRenderer>();
 			p.kungfuAudio = Clips("kungfuAudio", 2);
@@ -249,13 +265,12 @@ namespace Example
 
 		static CopinkScript Copink()
 		{
-			GameObject go = Box(Obj("copink", null, -2.75f, 0.5f, 19.5f, false), 14, true, 0.3f);
-			go.AddComponent<Rigidbody2D>();
-			Audio(go);
+			SpriteRenderer head, body;
+			GameObject go = Box(Player("copink", -2.75f, 19.5f, false, 0, out head, out body), 14, true, 0.3f);
 			CopinkScript c = go.AddComponent<CopinkScript>();
-			c.head = Sprite("copinkHead", go.transform, 0, 0.6f);
-			c.body = Sprite("copinkBody", go.transform, 0, 0);
-			c.animBody = c.body.gameObject.AddComponent<Animator>();
+			c.head = head;
+			c.body = body;
+			c.animBody = c.body.GetComponent<Animator>();
 			c.headSprite = Sprites("copinkHead", 4);
 			c.bodySprite = Sprites("copinkBody", 5);
 			c.coponkHeadSprite = Sprites("swapHead", 4);
@@ -268,17 +283,13 @@ namespace Example
 
 		static PocinkScript Pocink()
 		{
-			GameObject go = Obj("pocink", null, 2.5f, 0.5f, 19, false);
-			go.AddComponent<Rigidbody2D>();
-			Audio(go);
+			SpriteRenderer head, body;
+			GameObject go = Player("pocink", 2.5f, 19, false, 15, out head, out body);
 			PocinkScript p = go.AddComponent<PocinkScript>();
-			p.head = Sprite("pocinkHead", go.transform, 0, 0.6f);
-			p.body = Sprite("pocinkBody", go.transform, 0, 0);
-			Box(p.head.gameObject, 15, true, 0.3f);
-			Box(p.body.gameObject, 16, true, 0.3f);
-			Box(Obj("pocinkLeg", go.transform, 0, -0.4f), 17, true, 0.3f);
-			p.animHead = p.head.gameObject.AddComponent<Animator>();
-			p.animBody = p.body.gameObject.AddComponent<Animator>();
+			p.head = head;
+			p.body = body;
+			p.animHead = p.head.GetComponent<Animator>();
+			p.animBody = p.body.GetComponent<Animator>();
 			p.hand = Obj("pocinkHand", go.transform, -0.3f, 0);
 			p.animHand = p.hand.AddComponent<Animator>();
 			p.headSprite = Sprites("pocinkHead", 3);
