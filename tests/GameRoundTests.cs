@@ -94,18 +94,15 @@ public class GameRoundTests
 	{
 		Play.NewDevice();
 		Play.Run("GameScene", Start + "hit tree\nhit pocongHead\nhit tree");
-		WaitFor("continueButton");
-		Assert.Equal("-2", Text("continueButtonCost"));
-		Do("tap continueButton\nwait 1");
-		Assert.Equal("1", Text("score"));
-		Assert.Equal(8, Spirits());
-		Do("hit tree");
-		WaitFor("continueButton");
-		Assert.Equal("-4", Text("continueButtonCost"));
-		Do("tap continueButton\nwait 1");
-		Assert.Equal("1", Text("score"));
-		Assert.Equal(4, Spirits());
-		Do("hit tree");
+		foreach (var (cost, left) in new[] { (2, 8), (4, 4) })
+		{
+			WaitFor("continueButton");
+			Assert.Equal("-" + cost, Text("continueButtonCost"));
+			Do("tap continueButton\nwait 1");
+			Assert.Equal("1", Text("score"));
+			Assert.Equal(left, Spirits());
+			Do("hit tree");
+		}
 		WaitFor("continueButton");
 		Assert.Equal("-8", Text("continueButtonCost"));
 		var lines = Do("tap continueButton\nshow");
