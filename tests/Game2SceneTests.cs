@@ -7,7 +7,7 @@ public class Game2SceneTests
 	[Fact]
 	public void TheCurtainFadesThenARoundScoresAndEndsAndAPowerUpTakesASpirit()
 	{
-		var lines = Play.Fresh("Game2Scene", "wait 2\nshow\nwait 4\ntap\nwait 0.5\nhit tree\nwait 0.3\nhit pocongHead\nwait 0.3\nhit tree\nwait 3\ntap powerUp1\nwait 0.5\nshow");
+		var lines = Play.Fresh("Game2Scene", "wait 2\nshow\nwait 6\ntap\nwait 0.5\nhit tree\nwait 0.3\nhit pocongHead\nwait 0.3\nhit tree\nwait 3\ntap powerUp1\nwait 0.5\nshow");
 		var screens = Seen.Screens(lines);
 		Assert.EndsWith("colour rgba(0, 0, 0, 0.6)", Play.Shown(screens[0], "tirai"));
 		Assert.Null(Play.Shown(screens[1], "tirai"));

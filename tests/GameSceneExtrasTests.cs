@@ -14,6 +14,8 @@ public class GameSceneExtrasTests
 {
 	// Past the intro and the ball's fade-in: a tap on the background starts the first round.
 	const string Intro = "wait 15\n";
+	// Game2Scene's curtain and the ball's fade-in.
+	const string Game2Intro = "wait 8\n";
 
 	/// <summary>
 	/// A round that scores the given points: the ball turns on the tree and on the pocong that
@@ -210,17 +212,20 @@ public class GameSceneExtrasTests
 		Assert.DoesNotContain("toast: Update Leaderboard Score", lines);
 	}
 
-	[Fact]
-	public void ScreenshotHidesTheButtonsSavesAPictureAndBringsThemBack()
+	[Theory]
+	[InlineData("GameScene", Intro)]
+	[InlineData("Game2Scene", Game2Intro)]
+	public void ScreenshotHidesTheButtonsSavesAPictureAndBringsThemBackBehindAFadingFlash(string scene, string intro)
 	{
 		string dir = Play.NewDevice();
-		var lines = Play.Run("GameScene", Intro + "tap ssButton\nshow\nwait 1\nshow");
+		var lines = Play.Run(scene, intro + "tap ssButton\nshow\nwait 1.5\nshow");
 		var screens = Screens(lines);
 		foreach (string button in new[] { "fbButton", "lbButton", "ssButton", "vbButton", "sdButton" })
 		{
 			Assert.Null(Play.Shown(screens[0], button));
 			Assert.NotNull(Play.Shown(screens[1], button));
 		}
+		Assert.Null(Play.Shown(screens[1], "tirai"));
 		Assert.Single(Directory.GetFiles(Path.Combine(dir, "Pictures"), "*.png", SearchOption.AllDirectories));
 		Assert.Contains("toast: Saved to Pictures folder", lines);
 	}
@@ -248,10 +253,12 @@ public class GameSceneExtrasTests
 		Assert.Equal(1, PlayerPrefs.GetInt("isVibrate", 0));
 	}
 
-	[Fact]
-	public void RatePromptComesEveryTenthRoundUntilRated()
+	[Theory]
+	[InlineData("GameScene", Intro)]
+	[InlineData("Game2Scene", Game2Intro)]
+	public void RatePromptComesEveryTenthRoundUntilRated(string scene, string intro)
 	{
-		Play.Fresh("GameScene", Intro + Round(0) + Rounds(8));
+		Play.Fresh(scene, intro + Round(0) + Rounds(8));
 		Assert.False(RatePromptShown());
 		Do(Rounds(1));
 		Assert.True(RatePromptShown());

@@ -502,6 +502,13 @@ public class Game2ManagerScript : MonoBehaviour
             // Music volume rises by 0.4 per second, reaching full in 2.5 s from 0.
             if (Camera.main.GetComponent<AudioSource>().volume < 1)
                 Camera.main.GetComponent<AudioSource>().volume += Time.deltaTime * 0.4f;
+            // A flash or curtain raised during play fades in 1 s. A stopped time scale (the rate
+            // prompt) keeps it up.
+            if (tirai.gameObject.activeInHierarchy)
+                if (tirai.material.color.a > 0)
+                    tirai.material.color = new Color(tirai.material.color.r, tirai.material.color.g, tirai.material.color.b, tirai.material.color.a - Time.deltaTime);
+                else
+                    tirai.gameObject.SetActive(false);
             // The screenshot file appears a few frames after it is requested, so it is polled
             // here. It is then moved four folders up from persistent data into Pictures/Copong.
             if (ssFilename.Length > 0 && File.Exists(Application.persistentDataPath + "/" + ssFilename))
@@ -530,9 +537,9 @@ public class Game2ManagerScript : MonoBehaviour
             if (texts[3] && texts[3].gameObject.activeInHierarchy)
                 if (texts[3].color.a < 1)
                     texts[3].color = new Color(texts[3].color.r, texts[3].color.g, texts[3].color.b, texts[3].color.a + Time.deltaTime);
-            // The ball fades in to 0.25 alpha at 0.5 per second. The round buttons grow from 0 to
+            // The ball fades in to full alpha at 0.5 per second. The round buttons grow from 0 to
             // 0.9 until alpha 0.2, then ease back to 0.8.
-            if (spiritRenderer.GetComponent<Renderer>().material.color.a < 0.25f)
+            if (spiritRenderer.GetComponent<Renderer>().material.color.a < 1)
             {
                 spiritRenderer.GetComponent<Renderer>().material.color = new Color(spiritRenderer.GetComponent<Renderer>().material.color.r, spiritRenderer.GetComponent<Renderer>().material.color.g, spiritRenderer.GetComponent<Renderer>().material.color.b, spiritRenderer.GetComponent<Renderer>().material.color.a + Time.deltaTime * 0.5f);
                 if (spiritRenderer.GetComponent<Renderer>().material.color.a <= 0.2f)
