@@ -1,7 +1,8 @@
 // Stand-in for the Pokkt video-ads plug-in. It is not that product's code: there is no network.
-// Caching a video takes 3 seconds and a video plays for 2 seconds, both counted on the engine's
-// frame loop (UnityEngine.Engine.Frame, unscaled time); events fire from that loop. A video ends
-// skipped when POKKT_SKIP is "1", completed otherwise.
+// Caching a video takes 3 seconds, a video plays for 2 seconds and the viewer closes it 1 second
+// after it ends, all counted on the engine's frame loop (UnityEngine.Engine.Frame, unscaled time);
+// events fire from that loop. A video ends skipped when POKKT_SKIP is "1", completed otherwise. A
+// caching request while a video is cached reports the download completed on the next frame.
 #nullable disable
 using System;
 
@@ -42,6 +43,7 @@ namespace Pokkt
 	{
 		private const float CachingSeconds = 3f;
 		private const float VideoSeconds = 2f;
+		private const float ClosingSeconds = 1f;
 		// Message handed to every event; handlers append "Download", "Complete", and so on.
 		private const string Message = "Video ";
 
@@ -58,6 +60,7 @@ namespace Pokkt
 		private bool cached;
 		private float cachingLeft = -1f;	// seconds until the download completes; < 0 when not caching
 		private float playingLeft = -1f;	// seconds until the video ends; < 0 when not playing
+		private float closingLeft = -1f;	// seconds until the ended video is closed; < 0 when none
 
 		private PokktManager()
 		{
@@ -107,13 +110,15 @@ namespace Pokkt
 		{
 		}
 
-		/// <summary>Starts downloading a video unless one is already cached or downloading.</summary>
+		/// <summary>Starts downloading a video unless one is downloading; one already cached is reported
+		/// downloaded on the next frame.</summary>
 		public void StartVideoCaching()
 		{
-			if (cached || cachingLeft >= 0f)
+			if (cachingLeft >= 0f)
 				return;
-			cachingLeft = CachingSeconds;
-			UnityEngine.Engine.Print("pokkt: caching");
+			cachingLeft = cached ? 0f : CachingSeconds;
+			if (!cached)
+				UnityEngine.Engine.Print("pokkt: caching");
 		}
 
 		public bool IsVideoAvailable()
@@ -134,34 +139,17 @@ namespace Pokkt
 			UnityEngine.Engine.Print("pokkt: video playing");
 		}
 
-		// Counts both timers down first, then fires what finished, so a handler that starts
+		// Counts the timers down first, then fires what finished, so a handler that starts
 		// something new does not lose this frame's time.
 		private void OnFrame()
 		{
 			float dt = UnityEngine.Time.unscaledDeltaTime;
-			bool downloaded = false;
-			bool ended = false;
-			if (cachingLeft >= 0f)
-			{
-				cachingLeft -= dt;
-				if (cachingLeft <= 0f)
-				{
-					cachingLeft = -1f;
-					cached = true;
-					downloaded = true;
-				}
-			}
-			if (playingLeft >= 0f)
-			{
-				playingLeft -= dt;
-				if (playingLeft <= 0f)
-				{
-					playingLeft = -1f;
-					ended = true;
-				}
-			}
+			bool downloaded = CountDown(ref cachingLeft, dt);
+			bool ended = CountDown(ref playingLeft, dt);
+			bool closed = CountDown(ref closingLeft, dt);
 			if (downloaded)
 			{
+				cached = true;
 				UnityEngine.Engine.Print("pokkt: download completed");
 				Dispathcer.RaiseDownloadCompleted(Message);
 			}
@@ -177,11 +165,27 @@ namespace Pokkt
 					UnityEngine.Engine.Print("pokkt: video completed");
 					Dispathcer.RaiseVideoCompleted(Message);
 				}
+				closingLeft = ClosingSeconds;
+			}
+			if (closed)
+			{
 				UnityEngine.Engine.Print("pokkt: video closed");
 				Dispathcer.RaiseVideoClosed(Message);
 				if (autoCaching)
 					StartVideoCaching();
 			}
+		}
+
+		// Takes dt off a running timer (>= 0); true once, on the frame it runs out, leaving it at -1.
+		private static bool CountDown(ref float left, float dt)
+		{
+			if (left < 0f)
+				return false;
+			left -= dt;
+			if (left > 0f)
+				return false;
+			left = -1f;
+			return true;
 		}
 	}
 }

@@ -288,6 +288,10 @@ public class GameSceneExtrasTests
 			Assert.Contains(toast, lines);
 			Assert.Equal(spirits, Spirits());
 			Assert.Equal(spirits.ToString(), Text("currency0"));
+
+			// A later visit learns of the video cached in the first.
+			lines = Do("key escape\ntap yes\nwait 4\ntap normal\nwait 64\n" + Round(0) + "show");
+			Assert.Contains("text \"Free 10\"", Play.Shown(Screens(lines).Last(), "free10"));
 		}
 		finally { Environment.SetEnvironmentVariable("POKKT_SKIP", null); }
 	}

@@ -32,21 +32,11 @@ public class PayPokktTests
 		Environment.SetEnvironmentVariable("POKKT_SKIP", skip);
 		try
 		{
-			var lines = Play.Fresh("PokktScene", "tap videoButton\nshow\nwait 3.5\nshow\ntap videoButton\nshow");
+			var lines = Play.Fresh("PokktScene", "tap videoButton\nshow\nwait 3.5\nshow\ntap videoButton\nshow\nwait 2.5\nshow\nwait 1\nshow");
 			var screens = Seen.Screens(lines);
-			Assert.Equal(new[] { "Video Caching", "Video Download", "Video Caching" }, Seen.Texts(lines, "status"));
-			Assert.Equal(new[] { "white", "green", "red" }, screens.Select(s => Play.Shown(s, "videoButton").Split(' ').Last()));
+			Assert.Equal(new[] { "Video Caching", "Video Download", "Video Caching", ending, "Video Closed" }, Seen.Texts(lines, "status"));
+			Assert.Equal(new[] { "white", "green", "red" }, screens.Take(3).Select(s => Play.Shown(s, "videoButton").Split(' ').Last()));
 			Assert.Contains("pokkt: video playing", lines);
-
-			// The ending and the closing fire on the same frame: catch the status in between.
-			var status = (UnityEngine.TextMesh)UnityEngine.Engine.Objects.First(o => o.name == "status").GetComponent(typeof(UnityEngine.TextMesh));
-			string atEnd = null;
-			var events = Pokkt.PokktManager.GetInstance().Dispathcer;
-			events.VideoCompletedEvent += m => atEnd = status.text;
-			events.VideoSkippedEvent += m => atEnd = status.text;
-			Example.Host.Command("wait 2.5");
-			Assert.Equal(ending, atEnd);
-			Assert.Equal("Video Closed", status.text);
 		}
 		finally
 		{
