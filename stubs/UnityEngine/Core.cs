@@ -94,14 +94,25 @@ namespace UnityEngine
 	{
 		internal GameObject owner;
 
-		public GameObject gameObject { get { return owner; } }
-		public Transform transform { get { return owner.transform; } }
+		// As in Unity, a destroyed component's object can no longer be reached.
+		public GameObject gameObject { get { return Alive().owner; } }
+		public Transform transform { get { return Alive().owner.transform; } }
+		Component Alive()
+		{
+			if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+			return this;
+		}
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 
 		// Called on a copy made by Instantiate, before its references are pointed into the clone.
 		internal virtual void Cloned() { }
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public class Behaviour : Component

@@ -241,7 +241,7 @@ namespace UnityEngine
 				if (b.enabled && b.started && !b.destroyed) Call(b, "Update");
 			foreach (MonoBehaviour b in Live())
 				foreach (Coroutine co in b.coroutines.ToList())
-					if (Ready(co) && b.gameObject.activeInHierarchy && !b.destroyed) Step(co);
+					if (Ready(co) && !b.destroyed && b.owner.activeInHierarchy) Step(co);
 			foreach (MonoBehaviour b in Live())
 				if (b.enabled && b.started && !b.destroyed) Call(b, "LateUpdate");
 			if (Frame != null) Frame();
@@ -268,7 +268,7 @@ namespace UnityEngine
 					Component c = (Component)o;
 					c.destroyed = true;
 					if (c is MonoBehaviour) { ((MonoBehaviour)c).coroutines.Clear(); Call((MonoBehaviour)c, "OnDestroy"); }
-					c.gameObject.components.Remove(c);
+					c.owner.components.Remove(c);
 				}
 			}
 			toDestroy.Clear();
@@ -282,7 +282,7 @@ namespace UnityEngine
 
 		static void Kill(GameObject go)
 		{
-			foreach (Transform child in go.transform.children.ToList()) Kill(child.gameObject);
+			foreach (Transform child in go.transform.children.ToList()) Kill(child.owner);
 			foreach (Component c in go.components)
 			{
 				MonoBehaviour b = c as MonoBehaviour;
