@@ -98,8 +98,8 @@ public class Panorama2Script : MonoBehaviour {
 		else
 			moonGravity.rotation = Quaternion.Euler(0, 0, 45 - (hh - 12) * 5.45f);
 			
-		// isMalam is not set yet on the first call, so this test sees false (or the value from an
-		// earlier Init) and swaps the two score colours.
+		// Night runs from hour 18 through hour 5; by day the two score colours swap.
+		isMalam = hh >= 18 || hh < 6;
 		if(!isMalam)
 		{
 			Color a = bestScoreText.color;
@@ -171,7 +171,6 @@ public class Panorama2Script : MonoBehaviour {
 		}
 		
 		//house theme
-		isMalam = hh >= 18 || hh < 6;
 		if(!isMalam){
 			if(hh == 6 || hh == 17){ //pagi-sore
 				houseBased.localScale = new Vector3(0.9f, 0.9f, 1);
@@ -212,8 +211,8 @@ public class Panorama2Script : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		// The body runs about once per second; timer is then treated as a whole number of seconds
-		// for the modulo schedules below.
+		// The body runs once for each second passed; timer is a whole number of seconds for the
+		// modulo schedules below, and moves on by one, so no second is skipped.
 		if(Time.timeSinceLevelLoad - timer > 1){
 			timer = Mathf.FloorToInt(timer);
 			
@@ -253,7 +252,7 @@ public class Panorama2Script : MonoBehaviour {
 			if(crossBased.activeInHierarchy && !crossAnim && UnityEngine.Random.Range(0, 30) == 0)
 				StartCoroutine(CrossQuake(UnityEngine.Random.Range(1, 5) * 2, isMalam && UnityEngine.Random.Range(0, 5) == 0));
 			
-			timer = Time.timeSinceLevelLoad;
+			timer += 1;
 		}
 			
 	}

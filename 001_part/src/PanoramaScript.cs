@@ -187,6 +187,8 @@ public class PanoramaScript : MonoBehaviour
 		{
 			moonGravity.rotation = Quaternion.Euler((float)0, (float)0, 45f - (float)(hh - 12) * 5.45f);
 		}
+		// Night runs from hour 18 through hour 5; by day the two score colours swap.
+		isMalam = ((hh >= 18 || hh < 6) ? true : false);
 		if (!isMalam)
 		{
 			Color color = bestScoreText.color;
@@ -304,8 +306,6 @@ public class PanoramaScript : MonoBehaviour
 				renderer10.material.color = moonlightColor[num];
 			}
 		}
-		// Night runs from hour 18 through hour 5.
-		isMalam = ((hh >= 18 || hh < 6) ? true : false);
 		if (!isMalam)
 		{
 			// The house shrinks toward midday: 0.9 at hours 6 and 17, down to 0.4 at hour 11. At
@@ -360,8 +360,8 @@ public class PanoramaScript : MonoBehaviour
 		// The body runs only once more than a second has passed since the last tick.
 		if (!(num <= num2))
 		{
-			// Flooring makes the modulo checks below compare whole seconds. A tick that comes late
-			// can skip a scheduled second.
+			// Flooring makes the modulo checks below compare whole seconds. Each tick moves timer on
+			// by one second, so a tick that comes late skips no scheduled second.
 			timer = Mathf.FloorToInt(timer);
 			moon.transform.Rotate(0f, 0f, 0.5f);
 			if (isMalam)
@@ -418,7 +418,7 @@ public class PanoramaScript : MonoBehaviour
 				bool isFall = isMalam && UnityEngine.Random.Range(0, 5) == 0;
 				StartCoroutine(CrossQuake(ricther, isFall));
 			}
-			timer = Time.timeSinceLevelLoad;
+			timer += 1f;
 		}
 	}
 
