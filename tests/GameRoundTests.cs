@@ -57,6 +57,19 @@ public class GameRoundTests
 		Assert.Contains(game, l => l.StartsWith("  spiritSprite at "));
 	}
 
+	// The ball's sound and the vibration come once, as the ball reaches the pocong; the head's
+	// sound follows at each of its three bounces.
+	[Theory]
+	[InlineData("GameScene", "spiritAudio1", "pocongAudio1")]
+	[InlineData("SelectScene", "introSpermAudio", "introHeadAudio")]
+	public void TheIntroSoundsTheBallAndVibratesOnceThenTheHeadAtEachBounce(string scene, string ball, string head)
+	{
+		var lines = Play.Fresh(scene, "wait 14");
+		Assert.Single(lines, "sound: " + ball);
+		Assert.Single(lines, "vibrate");
+		Assert.Equal(3, lines.Count(l => l == "sound: " + head));
+	}
+
 	[Theory]
 	[InlineData("1.5", false)]
 	[InlineData("2.2", true)]

@@ -177,13 +177,13 @@ public class TitleAnim2Script : MonoBehaviour {
 				pong.transform.rotation = Quaternion.Lerp(Quaternion.Euler(0, 0, 0), Quaternion.Euler(0, 0, -8), tempFloat);
 			}
 			timer += Time.deltaTime * 2;
-			if (timer >= 4.9f) {
+			if (timer >= 4.9f && timer - Time.deltaTime * 2 < 4.9f) {
 				if (isSound == 1)
 					sperm.GetComponent<AudioSource>().Play();
 				if (isVibrate == 1)
 					Handheld.Vibrate();
 			}
-			else if (timer >= 5) {
+			if (timer >= 5) {
 				if (isSound == 1)
 					head.GetComponent<AudioSource>().Play();
 			}

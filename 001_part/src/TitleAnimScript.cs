@@ -204,10 +204,9 @@ public class TitleAnimScript : MonoBehaviour
 
 							timer += Time.deltaTime * 2;
 
-							// This condition holds on every frame from 4.9 until the band ends, so
-							// the spirit sound restarts and the device vibrates on each of those
-							// frames, not just once.
-							if (timer >= 4.9f)
+							// Only the frame that crosses 4.9 plays the spirit sound and vibrates;
+							// the frame that crosses 5 plays the pocong sound.
+							if ((timer >= 4.9f) && (timer - Time.deltaTime * 2 < 4.9f))
 							{
 								if (isSound == 1)
 								{
@@ -217,15 +216,10 @@ public class TitleAnimScript : MonoBehaviour
 								if (isVibrate == 1)
 									Handheld.Vibrate();
 							}
-							else
+							if ((timer >= 5) && (isSound == 1))
 							{
-								// Inside this branch timer is below 4.9, so the test timer >= 5
-								// can never succeed here.
-								if ((timer >= 5) && (isSound == 1))
-								{
-									gmScript.pocong.GetComponent<AudioSource>().clip = gmScript.pocongAudio[1];
-									gmScript.pocong.GetComponent<AudioSource>().Play();
-								}
+								gmScript.pocong.GetComponent<AudioSource>().clip = gmScript.pocongAudio[1];
+								gmScript.pocong.GetComponent<AudioSource>().Play();
 							}
 						}
 						else
