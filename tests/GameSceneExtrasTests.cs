@@ -322,7 +322,7 @@ public class GameSceneExtrasTests
 	}
 
 	[Theory]
-	[InlineData("2015-12-13 20:00:00", "log: Christmas", "xmasTree santa")]
+	[InlineData("2015-12-25 20:00:00", "log: Christmas", "xmasTree santa")]
 	[InlineData("2015-11-13 13:00:00", "log: Friday the 13th", "cat")]
 	[InlineData("2015-10-13 13:00:00", "log: 13th", "cat")]
 	[InlineData("2015-11-06 13:00:00", "log: Friday", "cat")]

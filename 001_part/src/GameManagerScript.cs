@@ -155,7 +155,7 @@ public class GameManagerScript : MonoBehaviour {
 			spiritParticle.startColor = new Color(0.992f, 0.968f, 0.137f);
 			spiritBall.GetComponent<SpiritScript>().SetSpiritAnim("SpiritImlekAnim");
 			pocinkScript.Init();
-		} else if(tanggal.Substring(2, 2) == "12" && int.Parse(tanggal.Substring(0, 2)) >= 13 && int.Parse(tanggal.Substring(0, 2)) <= 14) {
+		} else if(tanggal.Substring(2, 2) == "12" && int.Parse(tanggal.Substring(0, 2)) >= 17 || tanggal.Substring(2, 2) == "01" && int.Parse(tanggal.Substring(0, 2)) <= 14) {
 			print("Christmas");
 			isChristmas = true;
 			spiritParticle.startColor = new Color(0.992f, 0.968f, 0.137f);
