@@ -196,6 +196,22 @@ public class GameRoundTests
 		Assert.Equal(3, Spirits());
 	}
 
+	// Two Spirits pay a continue but not a power-up toggled with it: the shop opens, nothing is taken.
+	[Theory]
+	[InlineData("GameScene", "wait 15\n")]
+	[InlineData("Game2Scene", "wait 8\n")]
+	public void AContinueWithAPowerUpNeedsASpiritMoreThanItsCost(string scene, string intro)
+	{
+		Play.NewDevice();
+		EncryptedPlayerPrefs.SetInt("spiritCurrency", 2);
+		Play.Run(scene, intro + "tap\nwait 1\nhit tree\nhit pocongHead\nhit tree");
+		WaitFor("continueButton");
+		Do("tap powerUp1\nwait 0.6\ntap continueButton\nwait 0.1");
+		Assert.NotNull(Find("shop"));
+		Assert.Equal(2, Spirits());
+		Assert.NotNull(Find("continueButton"));
+	}
+
 	[Theory]
 	[InlineData(2, 5, 0)]
 	[InlineData(2, -3, 5)]

@@ -951,7 +951,8 @@ public class Game2ManagerScript : MonoBehaviour
                     else if (objectSelected == gameoverButton.gameObject)
                         StartTheGame(0);
                     else if (objectSelected == continueButton.gameObject)
-                        if (EncryptedPlayerPrefs.GetInt("spiritCurrency", -1) >= continueCost)
+                        // Toggled power-ups are charged with the continue, so they count here too.
+                        if (EncryptedPlayerPrefs.GetInt("spiritCurrency", -1) >= continueCost + (isPowerUp1 ? 1 : 0) + (isPowerUp2 ? 1 : 0) + (isPowerUp3 ? 1 : 0))
                         {
                             StartTheGame(score);
                             UseMinus(objectSelected.transform.position, objectSelected.transform.position + new Vector3(0, 3, 0));

@@ -691,9 +691,9 @@ public class GameManagerScript : MonoBehaviour {
 					else if(objectSelected == gameoverButton.gameObject) StartTheGame(0);
 					else if(objectSelected == continueButton.gameObject) {
 						// The affordability check reads the stored balance, not the displayed one.
-						// Power-up toggles change only the display, so a continue can pass here
-						// while toggled power-ups later push the charge down to the 0 floor.
-						if(EncryptedPlayerPrefs.GetInt("spiritCurrency", -1) >= continueCost) {
+						// Power-up toggles change only the display, so the toggled ones are added
+						// to the cost, as StartTheGame charges them.
+						if(EncryptedPlayerPrefs.GetInt("spiritCurrency", -1) >= continueCost + (!isPowerUp1 ? 0 : 1) + (!isPowerUp2 ? 0 : 1) + (!isPowerUp3 ? 0 : 1)) {
 							StartTheGame(score);
 							UseMinus(objectSelected.transform.position, objectSelected.transform.position + new Vector3(0, 3, 0));
 						} else NotEnoughSpirit();
