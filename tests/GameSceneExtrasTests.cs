@@ -230,6 +230,18 @@ public class GameSceneExtrasTests
 		Assert.Contains("toast: Saved to Pictures folder", lines);
 	}
 
+	[Theory]
+	[InlineData("GameScene", Intro)]
+	[InlineData("Game2Scene", Game2Intro)]
+	public void AScreenshotAfterTheContinueRanOutDoesNotBringItBack(string scene, string intro)
+	{
+		var lines = Play.Fresh(scene, intro + Round(1) + "wait 4\nshow\ntap ssButton\nwait 1.5\nshow");
+		var screens = Screens(lines);
+		Assert.Null(Play.Shown(screens[0], "continueButton"));
+		Assert.Null(Play.Shown(screens[1], "continueButton"));
+		Assert.NotNull(Play.Shown(screens[1], "gameoverButton"));
+	}
+
 	[Fact]
 	public void SoundAndVibrationTogglesAreSavedShownRedAndSilenceTheGame()
 	{

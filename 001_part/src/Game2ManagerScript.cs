@@ -1185,7 +1185,8 @@ public class Game2ManagerScript : MonoBehaviour
             pokktButton.gameObject.SetActive(false);
         texts[5].gameObject.SetActive(true);
         texts[6].gameObject.SetActive(true);
-        if (score > 0)
+        // Only a continue offer whose bar has not run out comes back.
+        if (score > 0 && barFull.localScale.x > 0)
         {
             float f1 = 1.6f;
             barFull.localScale = new Vector3(f1, barFull.localScale.y, barFull.localScale.z);

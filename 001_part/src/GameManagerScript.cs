@@ -866,7 +866,8 @@ public class GameManagerScript : MonoBehaviour {
 		} else pokktButton.gameObject.SetActive(false);
 		texts[5].gameObject.SetActive(true);
 		texts[6].gameObject.SetActive(true);
-		if(score > 0) {
+		// Only a continue offer whose bar has not run out comes back.
+		if(score > 0 && barFull.localScale.x > 0) {
 			barFull.localScale = new Vector3(1.6f, barFull.localScale.y, barFull.localScale.z);
 			continueButton.gameObject.SetActive(true);
 		}
