@@ -88,6 +88,17 @@ public class SelectSceneTests
 	}
 
 	[Fact]
+	public void AnArrowTappedWhileTheLockFallsShowsTheNextGhostStillLocked()
+	{
+		Seen.Device();
+		EncryptedPlayerPrefs.SetInt("spiritCurrency", 100);
+		var lines = Play.Run("SelectScene", Skip + "tap arrowRight\ntap arrowRight\ntap tomb\nwait 0.1\ntap arrowRight\nwait 2\nshow");
+		Assert.Equal("Copink", Seen.Texts(lines, "ghostName").Single());
+		Assert.NotNull(Play.Shown(lines, "ghostLock"));
+		Assert.Null(Play.Shown(lines, "ghostGlow"));
+	}
+
+	[Fact]
 	public void TheSignCyclesEasyNormalHardOnPress()
 	{
 		var lines = Play.Fresh("SelectScene", Skip + "show\npress modeSign\nshow\nrelease modeSign\ntap modeSign\nshow\ntap modeSign\nshow");

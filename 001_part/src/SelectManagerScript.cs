@@ -488,8 +488,8 @@ public class SelectManagerScript : MonoBehaviour
 			yield return new WaitForSeconds(0.01f);
 		}
 		// The ghost counts as unlocked from here on, which lets the idle animation in Update
-		// start.
-		ghostLock.SetActive(false);
+		// start. An arrow may have shown a still locked ghost meanwhile: its lock stays.
+		ghostLock.SetActive(ghostSortCost[ghostSort[ghostIndex]] != 0);
 		
 		ghostGlow.material.color = new Color(
 			ghostGlow.material.color.r, 
@@ -497,7 +497,7 @@ public class SelectManagerScript : MonoBehaviour
 			ghostGlow.material.color.b, 
 			0.5f);
 		
-		ghostGlow.gameObject.SetActive(true);
+		ghostGlow.gameObject.SetActive(ghostSortCost[ghostSort[ghostIndex]] == 0);
 		
 		spiritLock.transform.localPosition = new Vector3(spiritLock.transform.localPosition.x, 0, spiritLock.transform.localPosition.z);
 	}
