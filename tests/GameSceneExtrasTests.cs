@@ -304,6 +304,8 @@ public class GameSceneExtrasTests
 			// A later visit learns of the video cached in the first.
 			lines = Do("key escape\ntap yes\nwait 4\ntap normal\nwait 64\n" + Round(0) + "show");
 			Assert.Contains("text \"Free 10\"", Play.Shown(Screens(lines).Last(), "free10"));
+			// The first visit's handlers left with it: none touches its destroyed object.
+			Assert.DoesNotContain(lines, l => l.StartsWith("log: pokkt: event handler failed"));
 		}
 		finally { Environment.SetEnvironmentVariable("POKKT_SKIP", null); }
 	}

@@ -9,6 +9,8 @@ public class PokktCS : MonoBehaviour
 {
 	public TextMesh StatusMessage;
 	public Renderer buttonVideo;
+	// The handlers on the shared dispatcher, taken off again when this object is destroyed.
+	System.Action<string> closed, skipped, completed, downloaded;
 
 	void Awake (){
 		// These are shared PokktManager settings. If PokktScript also runs, whichever Awake runs
@@ -21,20 +23,26 @@ public class PokktCS : MonoBehaviour
 		PokktManager.GetInstance().SetThirdPartyUserId("123456");
 		PokktManager.GetInstance().SetDefaultSkipTime("15");
 
-		PokktManager.GetInstance().Dispathcer.VideoClosedEvent += (string message) => {
+		PokktManager.GetInstance().Dispathcer.VideoClosedEvent += closed = (string message) => {
 		};
 		
-		PokktManager.GetInstance().Dispathcer.VideoSkippedEvent += (string message) => {	
+		PokktManager.GetInstance().Dispathcer.VideoSkippedEvent += skipped = (string message) => {	
 			this.gameObject.SendMessage("PokktWatched", true);
 		};
 		
-		PokktManager.GetInstance().Dispathcer.VideoCompletedEvent += (string message) => {	
+		PokktManager.GetInstance().Dispathcer.VideoCompletedEvent += completed = (string message) => {	
 			this.gameObject.SendMessage("PokktWatched", false);
 		};
 		
-		PokktManager.GetInstance().Dispathcer.DownloadCompletedEvent += (string message) => {	
+		PokktManager.GetInstance().Dispathcer.DownloadCompletedEvent += downloaded = (string message) => {	
 			this.gameObject.SendMessage("SetPokktCached", true);
 		};
+	}
+	void OnDestroy (){
+		PokktManager.GetInstance().Dispathcer.VideoClosedEvent -= closed;
+		PokktManager.GetInstance().Dispathcer.VideoSkippedEvent -= skipped;
+		PokktManager.GetInstance().Dispathcer.VideoCompletedEvent -= completed;
+		PokktManager.GetInstance().Dispathcer.DownloadCompletedEvent -= downloaded;
 	}
 	// Use this for initialization
 	void Start ()

@@ -9,6 +9,8 @@ public class PokktScript : MonoBehaviour
 {
 	public TextMesh StatusMessage;
 	public Renderer buttonVideo;
+	// The handlers on the shared dispatcher, taken off again when this object is destroyed.
+	System.Action<string> closed, skipped, completed, downloaded;
 
 	/// <summary>
 	/// Handlers are added to the same shared dispatcher as PokktCS. If both are present, both sets
@@ -23,22 +25,28 @@ public class PokktScript : MonoBehaviour
 		PokktManager.GetInstance().SetDefaultSkipTime("5");
 
 		// StatusMessage and buttonVideo must be assigned, or these handlers fail when they fire.
-		PokktManager.GetInstance().Dispathcer.VideoClosedEvent += (string message) => {			
+		PokktManager.GetInstance().Dispathcer.VideoClosedEvent += closed = (string message) => {			
 			StatusMessage.text = message + "Closed";
 		};
 		
-		PokktManager.GetInstance().Dispathcer.VideoSkippedEvent += (string message) => {			
+		PokktManager.GetInstance().Dispathcer.VideoSkippedEvent += skipped = (string message) => {			
 			StatusMessage.text = message + "Skipped";
 		};
 		
-		PokktManager.GetInstance().Dispathcer.VideoCompletedEvent += (string message) => {			
+		PokktManager.GetInstance().Dispathcer.VideoCompletedEvent += completed = (string message) => {			
 			StatusMessage.text = message + "Complete";
 		};
 		
-		PokktManager.GetInstance().Dispathcer.DownloadCompletedEvent += (string message) => {			
+		PokktManager.GetInstance().Dispathcer.DownloadCompletedEvent += downloaded = (string message) => {			
 			StatusMessage.text = message + "Download";
 			buttonVideo.material.color = Color.green;
 		};
+	}
+	void OnDestroy (){
+		PokktManager.GetInstance().Dispathcer.VideoClosedEvent -= closed;
+		PokktManager.GetInstance().Dispathcer.VideoSkippedEvent -= skipped;
+		PokktManager.GetInstance().Dispathcer.VideoCompletedEvent -= completed;
+		PokktManager.GetInstance().Dispathcer.DownloadCompletedEvent -= downloaded;
 	}
 	// Use this for initialization
 	void Start ()
