@@ -34,7 +34,8 @@ namespace Example
 			string[] names = { "selectTitle", "youHave", "spiritCount", "ghostName", "unlockCost", "modeName", "curtainText" };
 			float[] y = { 6, 5, 5, 1.5f, -1.5f, -4, 0 };
 			select.texts = new TextMesh[7];
-			for (int i = 0; i < 7; i++) select.texts[i] = Text(names[i], null, i == 2 ? 1.5f : 0, y[i]);
+			// The cost ("N to unlock") goes with the lock, shown only for a locked ghost.
+			for (int i = 0; i < 7; i++) select.texts[i] = Text(names[i], i == 4 ? select.ghostLock.transform : null, i == 2 ? 1.5f : 0, y[i]);
 
 			GameObject title = Obj("title", null, 0, 0, -9.5f);
 			Audio(title, new AudioClip("titleMusic", 20));

@@ -62,7 +62,7 @@ public class SelectSceneTests
 	{
 		var lines = Play.Fresh("SelectScene", Skip + "press arrowRight\nshow\nrelease arrowRight\nshow\ntap arrowLeft\ntap arrowLeft\nshow\ntap arrowRight\nshow");
 		Assert.Equal(new[] { "Krampus", "Coponk", "Scrowy", "Krampus" }, Seen.Texts(lines, "ghostName"));
-		Assert.Equal("250 to unlock", Seen.Texts(lines, "unlockCost")[2]);
+		Assert.Equal("250 to unlock", Seen.Texts(lines, "unlockCost").Single());
 		Assert.Equal(new[] { false, false, true, false }, Seen.Screens(lines).Select(s => Play.Shown(s, "ghostLock") != null));
 		Assert.Equal("10", Seen.Texts(lines, "spiritCount")[0]);
 		Assert.Equal(10, EncryptedPlayerPrefs.GetInt("spiritCurrency", -1));
@@ -83,7 +83,7 @@ public class SelectSceneTests
 		var next = Play.Run("SelectScene", frosty + "show");
 		Assert.Equal("Frosty", Seen.Texts(next, "ghostName").Last());
 		Assert.Equal(unlocks, Play.Shown(next, "ghostLock") == null);
-		Assert.Equal(unlocks ? "" : "100 to unlock", Seen.Texts(next, "unlockCost").Last());
+		Assert.Equal(unlocks ? null : "100 to unlock", Seen.Texts(next, "unlockCost").LastOrDefault());
 		Assert.Equal((unlocks ? 0 : spirits).ToString(), Seen.Texts(next, "spiritCount").Last());
 	}
 
