@@ -45,38 +45,38 @@ public class TitleAnim2Script : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 		
 		timer = 0;
-		Vector3 gemmixlocalPosition = telrono.transform.localPosition;
-		gemmixlocalPosition.y = 0;
-		telrono.transform.localPosition = gemmixlocalPosition;
+		Vector3 telronoLocalPosition = telrono.transform.localPosition;
+		telronoLocalPosition.y = 0;
+		telrono.transform.localPosition = telronoLocalPosition;
 		Color telronoColor = telrono.material.color;
 		telronoColor.a = 0;
 		telrono.material.color = telronoColor;
 		textPresent.text = "";
 		
-		Vector3 coconlocalPosition = co.transform.localPosition;
-		coconlocalPosition.x = -5;
-		co.transform.localPosition = coconlocalPosition;
-		Vector3 coconlocalPosition2 = co.transform.localPosition;
-		coconlocalPosition2.y = 0;
-		co.transform.localPosition = coconlocalPosition2;
+		Vector3 coLocalPosition = co.transform.localPosition;
+		coLocalPosition.x = -5;
+		co.transform.localPosition = coLocalPosition;
+		coLocalPosition = co.transform.localPosition;
+		coLocalPosition.y = 0;
+		co.transform.localPosition = coLocalPosition;
 		
-		Vector3 headheadlocalPosition = head.transform.localPosition;
-		headheadlocalPosition.y = -8;
-		head.transform.localPosition = headheadlocalPosition;
+		Vector3 headLocalPosition = head.transform.localPosition;
+		headLocalPosition.y = -8;
+		head.transform.localPosition = headLocalPosition;
 		
-		Vector3 pongonglocalPosition = pong.transform.localPosition;
-		pongonglocalPosition.x = 0;
-		pong.transform.localPosition = pongonglocalPosition;
-		Color pongongColor = pong.material.color;
-		pongongColor.a = 0;
-		pong.material.color = pongongColor;
+		Vector3 pongLocalPosition = pong.transform.localPosition;
+		pongLocalPosition.x = 0;
+		pong.transform.localPosition = pongLocalPosition;
+		Color pongColor = pong.material.color;
+		pongColor.a = 0;
+		pong.material.color = pongColor;
 		
-		Vector3 spermpermlocalPosition = sperm.transform.localPosition;
-		spermpermlocalPosition.x = -5.5f;
-		sperm.transform.localPosition = spermpermlocalPosition;
-		Vector3 spermpermlocalPosition2 = sperm.transform.localPosition;
-		spermpermlocalPosition2.y = -3;
-		sperm.transform.localPosition = spermpermlocalPosition2;
+		Vector3 spermLocalPosition = sperm.transform.localPosition;
+		spermLocalPosition.x = -5.5f;
+		sperm.transform.localPosition = spermLocalPosition;
+		spermLocalPosition = sperm.transform.localPosition;
+		spermLocalPosition.y = -3;
+		sperm.transform.localPosition = spermLocalPosition;
 		
 		// When returning from a game, the intro jumps straight to the fade-out at 10. The flag is
 		// cleared so that the next launch plays the full intro.
@@ -95,17 +95,16 @@ public class TitleAnim2Script : MonoBehaviour {
 	public void UpdateAnim () {
 		if (timer >= 0 && timer < 1) {
 			float a = Mathf.Lerp(0, 1, timer);
-			Color telronoGeminColor = telrono.material.color;
-			telronoGeminColor.a = a;
-			telrono.material.color = telronoGeminColor;
+			Color telronoColor = telrono.material.color;
+			telronoColor.a = a;
+			telrono.material.color = telronoColor;
 			timer += Time.deltaTime * 0.5f;
 			// The last frame usually overshoots 1, so the alpha is pinned to its exact end value.
 			// Later segments pin their end values in the same way.
 			if (timer >= 1) {
-				float a2 = 1;
-				Color telronoGeminColor2 = telrono.material.color;
-				telronoGeminColor2.a = a2;
-				telrono.material.color = telronoGeminColor2;
+				telronoColor = telrono.material.color;
+				telronoColor.a = 1;
+				telrono.material.color = telronoColor;
 			}
 		}
 		else if (timer >= 1 && timer < 2) {
@@ -115,10 +114,9 @@ public class TitleAnim2Script : MonoBehaviour {
 		else if (timer >= 2 && timer < 3) {
 			tempFloat = timer - 2;
 			float y = Mathf.Lerp(0, 2, tempFloat);
-			Vector3 gemmixgemminlocalPosition = telrono.transform.localPosition;
-		    gemmixgemminlocalPosition.y=y;
-		
-			telrono.transform.localPosition = gemmixgemminlocalPosition;
+			Vector3 telronoLocalPosition = telrono.transform.localPosition;
+			telronoLocalPosition.y = y;
+			telrono.transform.localPosition = telronoLocalPosition;
 			// The typewriter runs in the second half of this segment. Mathf.Lerp clamps, so the
 			// length never exceeds presents.Length. For example, with 15 characters and tempFloat
 			// at 0.5, 7 characters are shown.
@@ -129,31 +127,27 @@ public class TitleAnim2Script : MonoBehaviour {
 			}
 			timer += Time.deltaTime * 0.5f;
 			if (timer >= 3) {
-				float y2 = 2;
-				Vector3 gemmixgemminlocalPosition2 = telrono.transform.localPosition;
-		gemmixgemminlocalPosition2.y=y2;
-		
-				telrono.transform.localPosition = gemmixgemminlocalPosition2;
+				telronoLocalPosition = telrono.transform.localPosition;
+				telronoLocalPosition.y = 2;
+				telrono.transform.localPosition = telronoLocalPosition;
 				textPresent.text = presents;
 			}
 		}
 		else if (timer >= 3 && timer < 4) {
 			tempFloat = timer - 3;
 			float y = Mathf.Lerp(-0.9f, -0.7f, tempFloat);
-			Vector3 textPresentCinlocalPosition = textPresent.transform.localPosition;
-		textPresentCinlocalPosition.y=y;
-		
-			textPresent.transform.localPosition = textPresentCinlocalPosition;
+			Vector3 textPresentLocalPosition = textPresent.transform.localPosition;
+			textPresentLocalPosition.y = y;
+			textPresent.transform.localPosition = textPresentLocalPosition;
 			float a = Mathf.Lerp(0, 1, tempFloat);
-			Color pongongColor = pong.material.color;
-			pongongColor.a = a;
-			pong.material.color = pongongColor;
+			Color pongColor = pong.material.color;
+			pongColor.a = a;
+			pong.material.color = pongColor;
 			timer += Time.deltaTime * 0.5f;
 			if (timer >= 4) {
-				float a2 = 1;
-				Color pongongColor2 = pong.material.color;
-				pongongColor2.a = a2;
-				pong.material.color = pongongColor2;
+				pongColor = pong.material.color;
+				pongColor.a = 1;
+				pong.material.color = pongColor;
 			}
 		}
 		else if (timer >= 4 && timer < 5) {
@@ -170,10 +164,9 @@ public class TitleAnim2Script : MonoBehaviour {
 				co.transform.rotation = Quaternion.Lerp(Quaternion.Euler(0, 0, 0), Quaternion.Euler(0, 0, 10), tempFloat);
 				
 				float x = Mathf.Lerp(0, 1, tempFloat);
-				Vector3 pongonglocalPosition = pong.transform.localPosition;
-		pongonglocalPosition.x=x;
-		
-				pong.transform.localPosition = pongonglocalPosition;
+				Vector3 pongLocalPosition = pong.transform.localPosition;
+				pongLocalPosition.x = x;
+				pong.transform.localPosition = pongLocalPosition;
 				pong.transform.rotation = Quaternion.Lerp(Quaternion.Euler(0, 0, 0), Quaternion.Euler(0, 0, -8), tempFloat);
 			}
 			timer += Time.deltaTime * 2;
@@ -197,18 +190,16 @@ public class TitleAnim2Script : MonoBehaviour {
 				pong.transform.rotation = Quaternion.Lerp(Quaternion.Euler(0, 0, -8), Quaternion.Euler(0, 0, 0), tempFloat);
 				
 				float y = Mathf.Lerp(-8, -1.5f, tempFloat);
-				Vector3 headheadlocalPosition = head.transform.localPosition;
-		headheadlocalPosition.y=y;
-		
-				head.transform.localPosition = headheadlocalPosition;
+				Vector3 headLocalPosition = head.transform.localPosition;
+				headLocalPosition.y = y;
+				head.transform.localPosition = headLocalPosition;
 			}
 			else {
 				tempFloat = (timer - 5.5f) * 2;
 				float y = Mathf.Lerp(-1.5f, -2.7f, tempFloat);
-				Vector3 headheadlocalPosition2 = head.transform.localPosition;
-		headheadlocalPosition2.y=y;
-		
-				head.transform.localPosition = headheadlocalPosition2;
+				Vector3 headLocalPosition = head.transform.localPosition;
+				headLocalPosition.y = y;
+				head.transform.localPosition = headLocalPosition;
 			}
 			timer += Time.deltaTime * 2;
 			if (timer >= 6) {
@@ -223,41 +214,33 @@ public class TitleAnim2Script : MonoBehaviour {
 				tempFloat = (timer - 6) * 2;
 				
 				float y = Mathf.Lerp(-3, -2.9f, tempFloat);
-				Vector3 coconlocalPosition = co.transform.localPosition;
-		coconlocalPosition.y=y;
-		
-				co.transform.localPosition = coconlocalPosition;
+				Vector3 coLocalPosition = co.transform.localPosition;
+				coLocalPosition.y = y;
+				co.transform.localPosition = coLocalPosition;
 				// pong copies co's y, so the two bob together. co must be moved first.
-				float pongpongy = co.transform.localPosition.y;
-				Vector3 pongonglocalPosition = pong.transform.localPosition;
-		pongonglocalPosition.y=pongpongy;
-		
-				pong.transform.localPosition = pongonglocalPosition;
+				Vector3 pongLocalPosition = pong.transform.localPosition;
+				pongLocalPosition.y = co.transform.localPosition.y;
+				pong.transform.localPosition = pongLocalPosition;
 				
 				float y2 = Mathf.Lerp(-2.7f, -1.5f, tempFloat);
-				Vector3 headheadlocalPosition = head.transform.localPosition;
-		headheadlocalPosition.y=y2;
-		
-				head.transform.localPosition = headheadlocalPosition;
+				Vector3 headLocalPosition = head.transform.localPosition;
+				headLocalPosition.y = y2;
+				head.transform.localPosition = headLocalPosition;
 			}
 			else {
 				tempFloat = (timer - 6.5f) * 2;
 				float y = Mathf.Lerp(-2.9f, -2.8f, tempFloat);
-				Vector3 coconlocalPosition = co.transform.localPosition;
-		coconlocalPosition.y=y;
-		
-				co.transform.localPosition = coconlocalPosition;
-				float pongpongy = co.transform.localPosition.y;
-				Vector3 pongonglocalPosition = pong.transform.localPosition;
-		pongonglocalPosition.y=pongpongy;
-		
-				pong.transform.localPosition = pongonglocalPosition;
+				Vector3 coLocalPosition = co.transform.localPosition;
+				coLocalPosition.y = y;
+				co.transform.localPosition = coLocalPosition;
+				Vector3 pongLocalPosition = pong.transform.localPosition;
+				pongLocalPosition.y = co.transform.localPosition.y;
+				pong.transform.localPosition = pongLocalPosition;
 				
 				float y2 = Mathf.Lerp(-1.5f, -2.55f, tempFloat);
-				Vector3 headheadlocalPosition = head.transform.localPosition;
-		headheadlocalPosition.y=y2;
-		
-				head.transform.localPosition = headheadlocalPosition;
+				Vector3 headLocalPosition = head.transform.localPosition;
+				headLocalPosition.y = y2;
+				head.transform.localPosition = headLocalPosition;
 			}
 			timer += Time.deltaTime * 2;
 			if (timer >= 7) {
@@ -272,40 +255,32 @@ public class TitleAnim2Script : MonoBehaviour {
 				tempFloat = (timer - 7) * 2;
 				
 				float y = Mathf.Lerp(-2.8f, -2.7f, tempFloat);
-				Vector3 coconlocalPosition = co.transform.localPosition;
-		coconlocalPosition.y=y;
-		
-				co.transform.localPosition = coconlocalPosition;
-				float pongpongy = co.transform.localPosition.y;
-				Vector3 pongonglocalPosition = pong.transform.localPosition;
-		pongonglocalPosition.y=pongpongy;
-		
-				pong.transform.localPosition = pongonglocalPosition;
+				Vector3 coLocalPosition = co.transform.localPosition;
+				coLocalPosition.y = y;
+				co.transform.localPosition = coLocalPosition;
+				Vector3 pongLocalPosition = pong.transform.localPosition;
+				pongLocalPosition.y = co.transform.localPosition.y;
+				pong.transform.localPosition = pongLocalPosition;
 				
 				float y2 = Mathf.Lerp(-2.7f, -1.5f, tempFloat);
-				Vector3 headheadlocalPosition = head.transform.localPosition;
-		headheadlocalPosition.y=y2;
-		
-				head.transform.localPosition = headheadlocalPosition;
+				Vector3 headLocalPosition = head.transform.localPosition;
+				headLocalPosition.y = y2;
+				head.transform.localPosition = headLocalPosition;
 			}
 			else {
 				tempFloat = (timer - 7.5f) * 2;
 				float y = Mathf.Lerp(-2.7f, -2.6f, tempFloat);
-				Vector3 coconlocalPosition = co.transform.localPosition;
-		coconlocalPosition.y=y;
-		
-				co.transform.localPosition = coconlocalPosition;
-				float pongpongy = co.transform.localPosition.y;
-				Vector3 pongonglocalPosition = pong.transform.localPosition;
-		pongonglocalPosition.y=pongpongy;
-		
-				pong.transform.localPosition = pongonglocalPosition;
+				Vector3 coLocalPosition = co.transform.localPosition;
+				coLocalPosition.y = y;
+				co.transform.localPosition = coLocalPosition;
+				Vector3 pongLocalPosition = pong.transform.localPosition;
+				pongLocalPosition.y = co.transform.localPosition.y;
+				pong.transform.localPosition = pongLocalPosition;
 				
 				float y2 = Mathf.Lerp(-1.5f, -2.4f, tempFloat);
-				Vector3 headheadlocalPosition = head.transform.localPosition;
-		headheadlocalPosition.y=y2;
-		
-				head.transform.localPosition = headheadlocalPosition;
+				Vector3 headLocalPosition = head.transform.localPosition;
+				headLocalPosition.y = y2;
+				head.transform.localPosition = headLocalPosition;
 			}
 			timer += Time.deltaTime * 2;
 		}
@@ -341,53 +316,40 @@ public class TitleAnim2Script : MonoBehaviour {
 			// which takes 2.5 seconds from an alpha of 1.
 			if (tirai.material.color.a > 0) {
 				float a = tirai.material.color.a - Time.deltaTime * 0.4f;
-				Color tiraimaterialcolor = tirai.material.color;
-		tiraimaterialcolor.a=a;
-		
-				tirai.material.color = tiraimaterialcolor;
+				Color tiraiColor = tirai.material.color;
+				tiraiColor.a = a;
+				tirai.material.color = tiraiColor;
 				// Each actor's alpha is capped at tirai's alpha, so nothing stays visible after
 				// the curtain has faded. Actors that are already fainter keep their own alpha.
 				if (tirai.material.color.a < telrono.material.color.a) {
-					float gemmixgemmina = tirai.material.color.a;
-					Color telronoGeminColor = telrono.material.color;
-		telronoGeminColor.a=gemmixgemmina;
-		
-					telrono.material.color = telronoGeminColor;
+					Color telronoColor = telrono.material.color;
+					telronoColor.a = tirai.material.color.a;
+					telrono.material.color = telronoColor;
 				}
 				if (tirai.material.color.a < textPresent.color.a) {
-					float textPresenttextPresenta = tirai.material.color.a;
-					Color textPresentCincolor = textPresent.color;
-		textPresentCincolor.a=textPresenttextPresenta;
-		
-					textPresent.color = textPresentCincolor;
+					Color textPresentColor = textPresent.color;
+					textPresentColor.a = tirai.material.color.a;
+					textPresent.color = textPresentColor;
 				}
 				if (tirai.material.color.a < co.material.color.a) {
-					float coconcoloca = tirai.material.color.a;
-					Color coconColor = co.material.color;
-		coconColor.a=coconcoloca;
-		
-					co.material.color = coconColor;
+					Color coColor = co.material.color;
+					coColor.a = tirai.material.color.a;
+					co.material.color = coColor;
 				}
 				if (tirai.material.color.a < head.material.color.a) {
-					float headheadmaterialcolora = tirai.material.color.a;
-					Color headheadColor = head.material.color;
-		headheadColor.a=headheadmaterialcolora;
-		
-					head.material.color = headheadColor;
+					Color headColor = head.material.color;
+					headColor.a = tirai.material.color.a;
+					head.material.color = headColor;
 				}
 				if (tirai.material.color.a < pong.material.color.a) {
-					float pongongcoloca = tirai.material.color.a;
-					Color pongongColor = pong.material.color;
-		pongongColor.a=pongongcoloca;
-		
-				pong.material.color = pongongColor;
+					Color pongColor = pong.material.color;
+					pongColor.a = tirai.material.color.a;
+					pong.material.color = pongColor;
 				}
 				if (tirai.material.color.a < sperm.material.color.a) {
-					float spermperma = tirai.material.color.a;
-					Color spermpermColor = sperm.material.color;
-		spermpermColor.a=spermperma;
-		
-					sperm.material.color = spermpermColor;
+					Color spermColor = sperm.material.color;
+					spermColor.a = tirai.material.color.a;
+					sperm.material.color = spermColor;
 				}
 			}
 			else {
