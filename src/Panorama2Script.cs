@@ -53,14 +53,12 @@ public class Panorama2Script : MonoBehaviour {
 		
 		vase.SetActive(Random.Range(0, 2) == 0);
 		if(vase.activeInHierarchy){
-			int a = Random.Range(0, 2) * 2 - 1;
 			Vector3 vaseScale = vase.transform.localScale;
-			vaseScale.x = a;
+			vaseScale.x = Random.Range(0, 2) * 2 - 1;
 			vase.transform.localScale = vaseScale;
 			
-			float a2 = Random.Range(1.8f, 3.1f);
 			Vector3 vasePosition = vase.transform.localPosition;
-			vasePosition.x = a2;
+			vasePosition.x = Random.Range(1.8f, 3.1f);
 			vase.transform.localPosition = vasePosition;
 		}		
 	}
@@ -102,9 +100,9 @@ public class Panorama2Script : MonoBehaviour {
 		isMalam = hh >= 18 || hh < 6;
 		if(!isMalam)
 		{
-			Color a = bestScoreText.color;
+			Color color = bestScoreText.color;
 			bestScoreText.color = todayScoreText.color;
-			todayScoreText.color = a;
+			todayScoreText.color = color;
 		}
 		
 		if(whatTheme == theme.HALLOWEEN){ //halloween
@@ -161,9 +159,9 @@ public class Panorama2Script : MonoBehaviour {
 			moonLight.GetComponent<Renderer>().material.color = moonlightColor[2];
 		}
 		else{
-			// Only when w is 0 does a non-holiday night get a random moon tint, from indices 3 to
+			// Only on a Sunday does a non-holiday night get a random moon tint, from indices 3 to
 			// 7, so both colour arrays need at least 8 entries.
-			if(ww == 0){
+			if(ww == (int)System.DayOfWeek.Sunday){
 				i = Random.Range(3, 8);
 				moon.GetComponent<Renderer>().material.color = moonColor[i];
 				moonLight.GetComponent<Renderer>().material.color = moonlightColor[i];
@@ -417,9 +415,8 @@ public class Panorama2Script : MonoBehaviour {
 			// for good, which ends further wobbles.
 			for(int i = 0; i < 20; i++){
 				crossBased.transform.Rotate(0, 0, -2);
-				float a = crossBased.transform.localPosition.y - 0.1f;
 				Vector3 crossPosition = crossBased.transform.localPosition;
-				crossPosition.y = a;
+				crossPosition.y = crossBased.transform.localPosition.y - 0.1f;
 				crossBased.transform.localPosition = crossPosition;
 				yield return new WaitForSeconds(0.02f);
 			}

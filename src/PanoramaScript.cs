@@ -114,32 +114,30 @@ public class PanoramaScript : MonoBehaviour
 
 	public virtual void Start()
 	{
-		timer = default(float);
+		timer = 0;
 		// Each scene starts the moon at a random spin so it never looks the same twice; Update
 		// then turns it 0.5 degrees per tick.
-		moon.transform.rotation = Quaternion.Euler((float)0, (float)0, (float)UnityEngine.Random.Range(0, 360));
+		moon.transform.rotation = Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 360));
 		houseLight.gameObject.SetActive(false);
 		doorLight.gameObject.SetActive(false);
 		crossAnim = false;
 		// Range(0, 2) returns 0 or 1, so the vase is shown about half the time.
-		vase.SetActive(UnityEngine.Random.Range(0, 2) != 0 ? false : true);
+		vase.SetActive(UnityEngine.Random.Range(0, 2) == 0);
 		if (vase.activeInHierarchy)
 		{
 			// Gives -1 or 1, so the vase is randomly mirrored without changing its size.
-			int num = UnityEngine.Random.Range(0, 2) * 2 - 1;
 			Vector3 localScale = vase.transform.localScale;
-			float num2 = localScale.x = (float)num;
-			Vector3 vector2 = vase.transform.localScale = localScale;
-			float num3 = UnityEngine.Random.Range(1.8f, 3.1f);
+			localScale.x = UnityEngine.Random.Range(0, 2) * 2 - 1;
+			vase.transform.localScale = localScale;
 			Vector3 localPosition = vase.transform.localPosition;
-			float num4 = localPosition.x = num3;
-			Vector3 vector4 = vase.transform.localPosition = localPosition;
+			localPosition.x = UnityEngine.Random.Range(1.8f, 3.1f);
+			vase.transform.localPosition = localPosition;
 		}
 	}
 
 	public virtual void Init(string d, string m, int h, int w, bool halloween, bool fridaythe13th, bool the13th, bool friday, bool valentine, bool imlek, bool christmas)
 	{
-		int num = default(int);
+		int i;
 		dd = UnityBuiltins.parseInt(d);
 		mm = UnityBuiltins.parseInt(m);
 		hh = h;
@@ -160,35 +158,32 @@ public class PanoramaScript : MonoBehaviour
 		// back to 1.
 		if (dd <= 15)
 		{
-			float num2 = 1f + (float)dd / 15f;
 			Vector3 localScale = moon.transform.localScale;
-			float num3 = localScale.x = num2;
-			Vector3 vector2 = moon.transform.localScale = localScale;
+			localScale.x = 1f + dd / 15f;
+			moon.transform.localScale = localScale;
 		}
 		else
 		{
-			float num4 = 2f - (float)(dd - 15) / 15f;
-			Vector3 localScale2 = moon.transform.localScale;
-			float num5 = localScale2.x = num4;
-			Vector3 vector4 = moon.transform.localScale = localScale2;
+			Vector3 localScale = moon.transform.localScale;
+			localScale.x = 2f - (dd - 15) / 15f;
+			moon.transform.localScale = localScale;
 		}
 		// Copies x into y so the moon keeps a uniform scale.
-		float num6 = moon.transform.localScale.x;
-		Vector3 localScale3 = moon.transform.localScale;
-		float num7 = localScale3.y = num6;
-		Vector3 vector6 = moon.transform.localScale = localScale3;
+		Vector3 moonScale = moon.transform.localScale;
+		moonScale.y = moon.transform.localScale.x;
+		moon.transform.localScale = moonScale;
 		if (hh < 12)
 		{
 			// Swings the moon along an arc by hour: hour 0 gives -15 degrees and hour 11 gives
 			// 44.95. Hours 12 to 23 mirror this, from 45 back down to -14.95.
-			moonGravity.rotation = Quaternion.Euler((float)0, (float)0, (float)hh * 5.45f - 15f);
+			moonGravity.rotation = Quaternion.Euler(0, 0, hh * 5.45f - 15f);
 		}
 		else
 		{
-			moonGravity.rotation = Quaternion.Euler((float)0, (float)0, 45f - (float)(hh - 12) * 5.45f);
+			moonGravity.rotation = Quaternion.Euler(0, 0, 45f - (hh - 12) * 5.45f);
 		}
 		// Night runs from hour 18 through hour 5; by day the two score colours swap.
-		isMalam = ((hh >= 18 || hh < 6) ? true : false);
+		isMalam = hh >= 18 || hh < 6;
 		if (!isMalam)
 		{
 			Color color = bestScoreText.color;
@@ -196,19 +191,11 @@ public class PanoramaScript : MonoBehaviour
 			todayScoreText.color = color;
 		}
 		// Only one theme applies, in this order: Halloween, Valentine, Imlek, Christmas, Friday
-		// the 13th, then ww == 0. Christmas leaves the moon colours unchanged.
+		// the 13th, then Sunday. Christmas leaves the moon colours unchanged.
 		if (isHalloween)
 		{
-			Component component = moon;
-			Type typeFromHandle = typeof(Renderer);
-			Component component2 = component.GetComponent(typeFromHandle);
-			Renderer renderer = (Renderer)component2;
-			renderer.material.color = moonColor[0];
-			Component component3 = moonLight;
-			Type typeFromHandle2 = typeof(Renderer);
-			Component component4 = component3.GetComponent(typeFromHandle2);
-			Renderer renderer2 = (Renderer)component4;
-			renderer2.material.color = moonlightColor[0];
+			moon.GetComponent<Renderer>().material.color = moonColor[0];
+			moonLight.GetComponent<Renderer>().material.color = moonlightColor[0];
 			panoramaHalloween.SetActive(true);
 			hill[0].sprite = hillSprite;
 			hill[1].gameObject.SetActive(false);
@@ -216,61 +203,31 @@ public class PanoramaScript : MonoBehaviour
 		}
 		else if (isValentine)
 		{
-			Component component5 = moon;
-			Type typeFromHandle3 = typeof(Renderer);
-			Component component6 = component5.GetComponent(typeFromHandle3);
-			Renderer renderer3 = (Renderer)component6;
-			renderer3.material.color = new Color(0.941f, 0.596f, 0.941f, (float)1);
-			Component component7 = moonLight;
-			Type typeFromHandle4 = typeof(Renderer);
-			Component component8 = component7.GetComponent(typeFromHandle4);
-			Renderer renderer4 = (Renderer)component8;
-			renderer4.material.color = new Color(0.941f, 0.298f, 0.941f, (float)1);
+			moon.GetComponent<Renderer>().material.color = new Color(0.941f, 0.596f, 0.941f, 1);
+			moonLight.GetComponent<Renderer>().material.color = new Color(0.941f, 0.298f, 0.941f, 1);
 			// Every Init call creates ten new hearts, so calling Init again adds to the ones
 			// already made.
 			love = new GameObject[10];
-			for (num = 0; num < 10; num++)
+			for (i = 0; i < 10; i++)
 			{
-				love[num] = (GameObject)UnityEngine.Object.Instantiate(lovePrefab, Vector3.zero, Quaternion.identity);
-				GameObject parent = loveParent;
-				GameObject gameObject = love[num];
-				gameObject.transform.parent = parent.transform;
-				GameObject component9 = love[num];
-				Type typeFromHandle5 = typeof(LoveScript);
-				Component component10 = component9.GetComponent(typeFromHandle5);
-				LoveScript loveScript = (LoveScript)component10;
-				loveScript.Init();
+				love[i] = (GameObject)UnityEngine.Object.Instantiate(lovePrefab, Vector3.zero, Quaternion.identity);
+				love[i].transform.parent = loveParent.transform;
+				love[i].GetComponent<LoveScript>().Init();
 			}
 			loveParent.SetActive(true);
 		}
 		else if (isImlek)
 		{
-			Component component11 = moon;
-			Type typeFromHandle6 = typeof(Renderer);
-			Component component12 = component11.GetComponent(typeFromHandle6);
-			Renderer renderer5 = (Renderer)component12;
-			renderer5.material.color = new Color(0.992f, 0.968f, 0.137f, (float)1);
-			Component component13 = moonLight;
-			Type typeFromHandle7 = typeof(Renderer);
-			Component component14 = component13.GetComponent(typeFromHandle7);
-			Renderer renderer6 = (Renderer)component14;
-			renderer6.material.color = new Color((float)1, (float)0, (float)0, (float)1);
+			moon.GetComponent<Renderer>().material.color = new Color(0.992f, 0.968f, 0.137f, 1);
+			moonLight.GetComponent<Renderer>().material.color = new Color(1, 0, 0, 1);
 			lampion = new GameObject[9];
-			for (num = 0; num < 9; num++)
+			for (i = 0; i < 9; i++)
 			{
-				lampion[num] = (GameObject)UnityEngine.Object.Instantiate(lampionPrefab, Vector3.zero, Quaternion.identity);
-				GameObject parent2 = lampionParent;
-				GameObject gameObject2 = lampion[num];
-				gameObject2.transform.parent = parent2.transform;
-				GameObject component15 = lampion[num];
-				Type typeFromHandle8 = typeof(LampionScript);
-				Component component16 = component15.GetComponent(typeFromHandle8);
-				LampionScript lampionScript = (LampionScript)component16;
+				lampion[i] = (GameObject)UnityEngine.Object.Instantiate(lampionPrefab, Vector3.zero, Quaternion.identity);
+				lampion[i].transform.parent = lampionParent.transform;
 				// Spreads the nine lanterns evenly from x = -3 to x = 3, 0.75 apart. Each gets a
 				// height between 2.9 and 3.2.
-				float num8 = 0.75f * (float)num - 3;
-				float num9 = 3 + UnityEngine.Random.Range(-0.1f, 0.2f);
-				lampionScript.Init(new Vector3(num8, num9, -6.1f));
+				lampion[i].GetComponent<LampionScript>().Init(new Vector3(0.75f * i - 3, 3 + UnityEngine.Random.Range(-0.1f, 0.2f), -6.1f));
 			}
 			lampionParent.SetActive(true);
 		}
@@ -278,32 +235,16 @@ public class PanoramaScript : MonoBehaviour
 		{
 			if (isFridaythe13th)
 			{
-				Component component17 = moon;
-				Type typeFromHandle9 = typeof(Renderer);
-				Component component18 = component17.GetComponent(typeFromHandle9);
-				Renderer renderer7 = (Renderer)component18;
-				renderer7.material.color = moonColor[2];
-				Component component19 = moonLight;
-				Type typeFromHandle10 = typeof(Renderer);
-				Component component20 = component19.GetComponent(typeFromHandle10);
-				Renderer renderer8 = (Renderer)component20;
-				renderer8.material.color = moonlightColor[2];
+				moon.GetComponent<Renderer>().material.color = moonColor[2];
+				moonLight.GetComponent<Renderer>().material.color = moonlightColor[2];
 			}
-			else if (ww == 0)
+			else if (ww == (int)DayOfWeek.Sunday)
 			{
 				// Picks a colour index from 3 to 7, so moonColor and moonlightColor each need at
 				// least 8 entries.
-				num = UnityEngine.Random.Range(3, 8);
-				Component component21 = moon;
-				Type typeFromHandle11 = typeof(Renderer);
-				Component component22 = component21.GetComponent(typeFromHandle11);
-				Renderer renderer9 = (Renderer)component22;
-				renderer9.material.color = moonColor[num];
-				Component component23 = moonLight;
-				Type typeFromHandle12 = typeof(Renderer);
-				Component component24 = component23.GetComponent(typeFromHandle12);
-				Renderer renderer10 = (Renderer)component24;
-				renderer10.material.color = moonlightColor[num];
+				i = UnityEngine.Random.Range(3, 8);
+				moon.GetComponent<Renderer>().material.color = moonColor[i];
+				moonLight.GetComponent<Renderer>().material.color = moonlightColor[i];
 			}
 		}
 		if (!isMalam)
@@ -312,35 +253,34 @@ public class PanoramaScript : MonoBehaviour
 			// hour 12 it is hidden entirely.
 			if (hh == 6 || hh == 17)
 			{
-				houseBased.localScale = new Vector3(0.9f, 0.9f, (float)1);
+				houseBased.localScale = new Vector3(0.9f, 0.9f, 1);
 			}
 			else if (hh == 7 || hh == 16)
 			{
-				houseBased.localScale = new Vector3(0.8f, 0.8f, (float)1);
+				houseBased.localScale = new Vector3(0.8f, 0.8f, 1);
 			}
 			else if (hh == 8 || hh == 15)
 			{
-				houseBased.localScale = new Vector3(0.7f, 0.7f, (float)1);
+				houseBased.localScale = new Vector3(0.7f, 0.7f, 1);
 			}
 			else if (hh == 9 || hh == 14)
 			{
-				houseBased.localScale = new Vector3(0.6f, 0.6f, (float)1);
+				houseBased.localScale = new Vector3(0.6f, 0.6f, 1);
 			}
 			else if (hh == 10 || hh == 13)
 			{
-				houseBased.localScale = new Vector3(0.5f, 0.5f, (float)1);
+				houseBased.localScale = new Vector3(0.5f, 0.5f, 1);
 			}
 			else if (hh == 11)
 			{
-				houseBased.localScale = new Vector3(0.4f, 0.4f, (float)1);
+				houseBased.localScale = new Vector3(0.4f, 0.4f, 1);
 			}
 			else if (hh == 12)
 			{
 				houseBased.gameObject.SetActive(false);
 			}
 		}
-		bool active = halloween || fridaythe13th || the13th || friday || isMalam;
-		cat.gameObject.SetActive(active);
+		cat.gameObject.SetActive(halloween || fridaythe13th || the13th || friday || isMalam);
 		if (cat.gameObject.activeInHierarchy)
 		{
 			// catBlink and catTail count down in Update ticks, roughly one per second. Squaring
@@ -355,10 +295,8 @@ public class PanoramaScript : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float num = Time.timeSinceLevelLoad - timer;
-		float num2 = 1f;
 		// The body runs only once more than a second has passed since the last tick.
-		if (!(num <= num2))
+		if (Time.timeSinceLevelLoad - timer > 1f)
 		{
 			// Flooring makes the modulo checks below compare whole seconds. Each tick moves timer on
 			// by one second, so a tick that comes late skips no scheduled second.
