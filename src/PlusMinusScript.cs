@@ -33,23 +33,12 @@ public class PlusMinusScript : MonoBehaviour
 	{
 		yield return new WaitForSeconds(delay);
 		// Moving z by -1 draws the marker in front of the two given points.
-		this.posFrom = posFrom + new Vector3((float)0, (float)0, (float)(-1));
-		this.posTo = posTo + new Vector3((float)0, (float)0, (float)(-1));
+		this.posFrom = posFrom + new Vector3(0, 0, -1);
+		this.posTo = posTo + new Vector3(0, 0, -1);
 		this.delay = delay;
-		step = default(float);
+		step = 0;
 		transform.position = this.posFrom;
-		SpriteRenderer spriteRenderer = plusMinus;
-		Sprite[] array = plusMinusSprite;
-		int num;
-		if (isPlus)
-		{
-			num = 0;
-		}
-		else
-		{
-			num = 1;
-		}
-		spriteRenderer.sprite = array[num];
+		plusMinus.sprite = plusMinusSprite[isPlus ? 0 : 1];
 		Color color = plusMinus.color;
 		color.a = 0f;
 		plusMinus.color = color;
@@ -62,33 +51,27 @@ public class PlusMinusScript : MonoBehaviour
 		{
 			// step grows by deltaTime, so the marker lives about one second and is deactivated
 			// once step passes 1.
-			bool flag = step < 0f || step > 1f;
-			if (flag)
+			if (step < 0f || step > 1f)
 			{
 				gameObject.SetActive(false);
 			}
 			else
 			{
-				Vector3 vector = Vector3.Lerp(posFrom, posTo, step);
-				transform.position = vector;
+				transform.position = Vector3.Lerp(posFrom, posTo, step);
 				// Alpha rises from 0 to 1 over the first half and falls back to 0 over the second.
 				if (step > 0.5f)
 				{
-					float num3 = Mathf.Lerp(1f, 0f, (step - 0.5f) * 2);
 					Color color = plusMinus.color;
-					float num4 = color.a = num3;
-					Color color2 = plusMinus.color = color;
+					color.a = Mathf.Lerp(1f, 0f, (step - 0.5f) * 2);
+					plusMinus.color = color;
 				}
 				else
 				{
-					float num5 = Mathf.Lerp(0f, 1f, step * 2);
-					Color color3 = plusMinus.color;
-					float num6 = color3.a = num5;
-					Color color4 = plusMinus.color = color3;
+					Color color = plusMinus.color;
+					color.a = Mathf.Lerp(0f, 1f, step * 2);
+					plusMinus.color = color;
 				}
-				float num7 = step;
-				float deltaTime = Time.deltaTime;
-				float num8 = step = num7 + deltaTime;
+				step += Time.deltaTime;
 			}
 		}
 	}

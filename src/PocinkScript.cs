@@ -49,7 +49,7 @@ public class PocinkScript : MonoBehaviour
 	{
 		// ghostSort is the identity order, so the stored index maps straight onto ghostSortName.
 		// The stored value must be between 0 and 5.
-		int[] array = new int[6]
+		ghostSort = new int[6]
 		{
 			0,
 			1,
@@ -58,8 +58,7 @@ public class PocinkScript : MonoBehaviour
 			4,
 			5,
 		};
-		ghostSort = array;
-		string[] array2 = new string[6]
+		ghostSortName = new string[6]
 		{
 			"Krampus",
 			"Coponk",
@@ -68,15 +67,14 @@ public class PocinkScript : MonoBehaviour
 			"Pocink",
 			"Scrowy",
 		};
-		ghostSortName = array2;
 	}
 
 	public virtual void Start()
 	{
-		int @int = PlayerPrefs.GetInt("ghostIndex", 1);
+		int index = PlayerPrefs.GetInt("ghostIndex", 1);
 		// Swaps in the Coponk sprites and jump sound only when the selected name is "Pocink". The
 		// default index 1 selects "Coponk".
-		if (!(ghostSortName[ghostSort[@int]] != "Pocink"))
+		if (ghostSortName[ghostSort[index]] == "Pocink")
 		{
 			headSprite = coponkHeadSprite;
 			bodySprite = coponkBodySprite;
@@ -105,14 +103,12 @@ public class PocinkScript : MonoBehaviour
 	{
 		// The shadow grows as the character comes down: at y = 4.4 or above the scale is 0.3, and
 		// by y = 0.5 it reaches the 0.6 cap. Alpha then ranges from 0.325 to 0.4.
-		float num = 0.3f + Mathf.Clamp((4.4f - transform.position.y) / 13f, (float)0, 0.3f);
 		Vector3 localScale = shadow.localScale;
-		float num2 = localScale.x = num;
-		Vector3 vector = shadow.localScale = localScale;
-		float x = shadow.localScale.x;
-		Vector3 vector2 = shadow.localScale;
-		vector2.y = x;
-		shadow.localScale = vector2;
+		localScale.x = 0.3f + Mathf.Clamp((4.4f - transform.position.y) / 13f, 0, 0.3f);
+		shadow.localScale = localScale;
+		localScale = shadow.localScale;
+		localScale.y = shadow.localScale.x;
+		shadow.localScale = localScale;
 		float alpha = 0.25f + shadow.localScale.x * 0.25f;
 		Color color = shadow.GetComponent<Renderer>().material.color;
 		color.a = alpha;
@@ -134,10 +130,9 @@ public class PocinkScript : MonoBehaviour
 		{
 			// While grounded, the idle sprites are reapplied every 1 to 2 seconds, undoing any
 			// temporary pose.
-			float num9 = UnityEngine.Random.Range(1f, 2.001f);
+			refreshSprite = UnityEngine.Random.Range(1f, 2.001f);
 			body.sprite = bodySprite[0];
 			head.sprite = headSprite[0];
-			refreshSprite = num9;
 		}
 		else
 		{
