@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -37,12 +36,11 @@ public class PaySceneScript : MonoBehaviour
 		{
 			tempVector3 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			tempVector2 = new Vector2(tempVector3.x, tempVector3.y);
-			GameObject value = (!Physics2D.OverlapPoint(tempVector2)) ? null : Physics2D.OverlapPoint(tempVector2).gameObject;
-			objectSelected = value;
+			objectSelected = (!Physics2D.OverlapPoint(tempVector2)) ? null : Physics2D.OverlapPoint(tempVector2).gameObject;
 			// Reacts only when the tap lands on this object's own 2D collider.
-			if (((bool)objectSelected && objectSelected == gameObject))
+			if (objectSelected && objectSelected == gameObject)
 			{
-				text.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Trying to buy...", Notif.GetMCC()), "-"), Notif.GetMNC()), ".");
+				text.text = "Trying to buy..." + Notif.GetMCC() + "-" + Notif.GetMNC() + ".";
 				// SendMessage requires a receiver by default, so some component on this object
 				// must handle BuySpirit.
 				gameObject.SendMessage("BuySpirit", string.Empty);

@@ -1,12 +1,7 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using Boo.Lang;
-using Boo.Lang.Runtime.DynamicDispatching;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityScript.Lang;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class SpiritCurrencyScript : MonoBehaviour

@@ -1,9 +1,5 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime.DynamicDispatching;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class SpiritScript : MonoBehaviour

@@ -1,45 +1,8 @@
-// Stand-in for the Boo / UnityScript runtime libraries (Boo.Lang, UnityScript.Lang) that
-// Unity-compiled UnityScript code refers to. It is not that product's code: it holds only the few
-// members the game scripts call, written from those calls.
+// Stand-in for the UnityScript runtime library (UnityScript.Lang) that Unity-compiled UnityScript
+// code refers to. It is not that product's code: it holds only the one member the game scripts
+// call, written from those calls.
 #nullable disable
 using System;
-using System.Globalization;
-
-namespace Boo.Lang
-{
-	/// <summary>Stand-in only: exists so that `using Boo.Lang;` compiles. Holds nothing.</summary>
-	public static class BooLangNamespaceStandIn
-	{
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		/// <summary>
-		/// The `+` operator of UnityScript on untyped values, for the one use the scripts make of
-		/// it: joining text (null reads as empty).
-		/// </summary>
-		public static string op_Addition(object a, object b)
-		{
-			return Text(a) + Text(b);
-		}
-
-		private static string Text(object value)
-		{
-			return value == null ? string.Empty : Convert.ToString(value, CultureInfo.InvariantCulture);
-		}
-	}
-}
-
-namespace Boo.Lang.Runtime.DynamicDispatching
-{
-	/// <summary>Stand-in only: exists so that `using Boo.Lang.Runtime.DynamicDispatching;` compiles. Holds nothing.</summary>
-	public static class DynamicDispatchingNamespaceStandIn
-	{
-	}
-}
 
 namespace UnityScript.Lang
 {

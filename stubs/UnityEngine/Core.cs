@@ -154,9 +154,3 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 }
-
-namespace UnityEngine.SceneManagement
-{
-	/// <summary>Only makes the namespace exist: the scripts import it and call nothing in it.</summary>
-	public static class SceneManagerNamespace { }
-}
