@@ -125,7 +125,7 @@ public class Game2ManagerScript : MonoBehaviour
         // texts[3] to texts[6] take EnglishText[2] to EnglishText[5], one index lower than the
         // text slot.
         for (int i = 3; i <= 6; i++)
-            texts[i].text = EnglishText[(i - 1)];
+            texts[i].text = EnglishText[i - 1];
         gameoverButton.buttonText.text = EnglishText[6];
         continueButton.buttonText.text = EnglishText[7];
         texts[9].text = EnglishText[8];
@@ -184,14 +184,14 @@ public class Game2ManagerScript : MonoBehaviour
             print("Valentine");
 		    whatTheme = theme.VALENTINE;
 			spiritParticle.startColor = new Color (1.000f, 0.415f, 1.000f, 1);
-			((SpiritScript)spiritBall.GetComponent(typeof(SpiritScript))).SetSpiritAnim("SpiritValAnim");
+			spiritBall.GetComponent<SpiritScript>().SetSpiritAnim("SpiritValAnim");
         }
         else if (day >= 18 && day <= 24 && month == 2 && year == 15)	// February 18th until 24th, 2015	|	Lunar New Year
         {
             print("Imlek");
 			whatTheme = theme.IMLEK;
 			spiritParticle.startColor = new Color (0.992f, 0.968f, 0.137f, 1);
-			((SpiritScript)spiritBall.GetComponent(typeof(SpiritScript))).SetSpiritAnim("SpiritImlekAnim");
+			spiritBall.GetComponent<SpiritScript>().SetSpiritAnim("SpiritImlekAnim");
         }
         else if ((day >= 17 && month == 12) || (day <= 14 && month == 1))	// December 17th until January 14th is Christmas Season
 		{
@@ -201,11 +201,11 @@ public class Game2ManagerScript : MonoBehaviour
 			texts[3].color = new Color (1.000f, 0.600f, 0.000f, 0);
 			texts[4].color = new Color (0.000f, 1.000f, 0.000f, 0);
 			spiritParticle.startColor = new Color (0.357f, 0.890f, 0.149f, 1);
-			((SpiritScript)spiritBall.GetComponent(typeof(SpiritScript))).SetSpiritAnim("SpiritImlekAnim");
+			spiritBall.GetComponent<SpiritScript>().SetSpiritAnim("SpiritImlekAnim");
 		}
 		else if (day == 13)	// 13th of the month
         {
-            if ((int)DateTime.Now.DayOfWeek == 5)	// Friday
+            if (DateTime.Now.DayOfWeek == DayOfWeek.Friday)
             {
                 print("Friday the 13th");
 			    whatTheme = theme.FRIDAYTHE13TH;
@@ -217,7 +217,7 @@ public class Game2ManagerScript : MonoBehaviour
 			    whatTheme = theme.THE13TH;
             }
         }
-        else if ((int)DateTime.Now.DayOfWeek == 5)	// Friday
+        else if (DateTime.Now.DayOfWeek == DayOfWeek.Friday)
         {
             print("Friday");
 			whatTheme = theme.FRIDAY;
@@ -248,13 +248,13 @@ public class Game2ManagerScript : MonoBehaviour
         {
             plusMinus[i] = (GameObject)Instantiate(plusMinusPrefab, Vector3.zero, Quaternion.identity);
             plusMinus[i].transform.parent = plusMinusParent.transform;
-            plusMinusScript[i] = (PlusMinusScript)plusMinus[i].GetComponent(typeof(PlusMinusScript));
+            plusMinusScript[i] = plusMinus[i].GetComponent<PlusMinusScript>();
         }
     }
 
-    public void SetScore(int param1)
+    public void SetScore(int newScore)
     {
-        score = param1;
+        score = newScore;
         texts[0].text = score.ToString();
     }
 
@@ -262,22 +262,22 @@ public class Game2ManagerScript : MonoBehaviour
     /// This returns 0 if nothing changed, 1 for a new best, or 2 for a new daily best, with 2
     /// taking precedence. A new best also triggers a Facebook score sync.
     /// </summary>
-    public int SetBestScore(int param1)
+    public int SetBestScore(int newScore)
     {
         int isChanged = 0;
         // scoreBest starts at -1 when nothing is stored, so Start's call with 0 saves an initial
         // best of 0.
-        if (scoreBest < param1)
+        if (scoreBest < newScore)
         {
-            scoreBest = param1;
+            scoreBest = newScore;
             EncryptedPlayerPrefs.SetInt("scoreBest", scoreBest);
             gameObject.SendMessage("GetFBScore", "");
             isChanged = 1;
         }
         texts[1].text = EnglishText[0] + scoreBest.ToString();
-        if (scoreToday < param1)
+        if (scoreToday < newScore)
         {
-            scoreToday = param1;
+            scoreToday = newScore;
             EncryptedPlayerPrefs.SetInt("scoreToday", scoreToday);
             isChanged = 2;
         }
@@ -299,19 +299,19 @@ public class Game2ManagerScript : MonoBehaviour
         spiritBall.transform.localScale = new Vector3(1, spiritBall.transform.localScale.y, spiritBall.transform.localScale.z);
         if (panoramaLow && panoramaLow.activeInHierarchy)
         {
-            Vector3 vector = spiritTrail.transform.position;
-            vector.x = spiritBall.transform.position.x;
-            spiritTrail.transform.position = vector;
-            Vector3 vector2 = spiritTrail.transform.position;
-            vector2.y = spiritBall.transform.position.y;
-            spiritTrail.transform.position = vector2;
+            Vector3 trailPosition = spiritTrail.transform.position;
+            trailPosition.x = spiritBall.transform.position.x;
+            spiritTrail.transform.position = trailPosition;
+            trailPosition = spiritTrail.transform.position;
+            trailPosition.y = spiritBall.transform.position.y;
+            spiritTrail.transform.position = trailPosition;
         }
         // spiritWay is the idle bob speed. The ball moves 1 unit per second between y = 1 and y =
         // 2.
         spiritWay = 1;
         // The Halloween routine starts only once per scene, before the first game is played.
         if (playAcc == 0)
-            StartCoroutine(pocongScript.HalloweenTime((whatTheme == theme.HALLOWEEN)));
+            StartCoroutine(pocongScript.HalloweenTime(whatTheme == theme.HALLOWEEN));
     }
 
     public void SetPokktCached(bool isSet)
@@ -343,22 +343,22 @@ public class Game2ManagerScript : MonoBehaviour
         // 4.6 units in front of it.
         if (pocinkScript && pocinkScript.gameObject.activeInHierarchy && ballSpeed > 0)
         {
-            float a = pocinkScript.transform.position.x - spiritBall.transform.position.x;
-            if (a > 0 && a < 4.6f)
+            float distance = pocinkScript.transform.position.x - spiritBall.transform.position.x;
+            if (distance > 0 && distance < 4.6f)
             {
-                float a2 = 0;
+                float VAdj = 0;
                 // The jump value is the distance over 9.2 minus a share of the vertical speed. The
                 // share is larger when the ball is closer, because 92 is used here and 69 in the
-                // farther case. For example, a = 3 with vy = 6 gives 3/9.2 - 6/69 ≈ 0.239.
-                if (a > 2.3f)
+                // farther case. For example, distance = 3 with vy = 6 gives 3/9.2 - 6/69 ≈ 0.239.
+                if (distance > 2.3f)
                 {
-                    a2 = spiritBall.velocity.y / 69;
-                    StartCoroutine(pocinkScript.StartJump(a / 9.2f - a2, isSound));
+                    VAdj = spiritBall.velocity.y / 69;
+                    StartCoroutine(pocinkScript.StartJump(distance / 9.2f - VAdj, isSound));
                 }
                 else
                 {
-                    a2 = spiritBall.velocity.y / 92;
-                    StartCoroutine(pocinkScript.StartJump(a / 9.2f - a2, isSound));
+                    VAdj = spiritBall.velocity.y / 92;
+                    StartCoroutine(pocinkScript.StartJump(distance / 9.2f - VAdj, isSound));
                 }
             }
         }
@@ -414,8 +414,8 @@ public class Game2ManagerScript : MonoBehaviour
             {
                 if (isSound == 1)
                 {
-                    ((TextMesh)texts[0].GetComponent(typeof(TextMesh))).GetComponent<AudioSource>().clip = miscAudio[2];
-                    ((TextMesh)texts[0].GetComponent(typeof(TextMesh))).GetComponent<AudioSource>().Play();
+                    texts[0].GetComponent<AudioSource>().clip = miscAudio[2];
+                    texts[0].GetComponent<AudioSource>().Play();
                 }
                 // Each play spends 5 + 2/score seconds of the tween budget and waits that long
                 // before the next one. For example, score 0 is clamped to 1, which gives 7 s, and
@@ -434,8 +434,8 @@ public class Game2ManagerScript : MonoBehaviour
             {
                 if (isSound == 1)
                 {
-                    ((TextMesh)texts[0].GetComponent(typeof(TextMesh))).GetComponent<AudioSource>().clip = miscAudio[3];
-                    ((TextMesh)texts[0].GetComponent(typeof(TextMesh))).GetComponent<AudioSource>().Play();
+                    texts[0].GetComponent<AudioSource>().clip = miscAudio[3];
+                    texts[0].GetComponent<AudioSource>().Play();
                 }
                 // Types 3 and 4 alternate. Only type 4 checks the budget, so a chain always ends
                 // on a type 4 play.
@@ -447,8 +447,8 @@ public class Game2ManagerScript : MonoBehaviour
             {
                 if (isSound == 1)
                 {
-                    ((TextMesh)texts[0].GetComponent(typeof(TextMesh))).GetComponent<AudioSource>().clip = miscAudio[4];
-                    ((TextMesh)texts[0].GetComponent(typeof(TextMesh))).GetComponent<AudioSource>().Play();
+                    texts[0].GetComponent<AudioSource>().clip = miscAudio[4];
+                    texts[0].GetComponent<AudioSource>().Play();
                 }
                 // The gap is 0.1 + 2/score seconds. For example, score 1 gives 2.1 s and score 40
                 // gives 0.15 s, so the rhythm speeds up as the score rises.
@@ -573,7 +573,7 @@ public class Game2ManagerScript : MonoBehaviour
                         continueButton.gameObject.SetActive(true);
                     }
                     if (panoramaLow && panoramaLow.activeInHierarchy)
-                        ((TrailRenderer)spiritTrail.GetComponent(typeof(TrailRenderer))).gameObject.SetActive(true);
+                        spiritTrail.gameObject.SetActive(true);
                 }
                 else
                 {
@@ -691,8 +691,8 @@ public class Game2ManagerScript : MonoBehaviour
                 }
                 else
                 {
-                    ((TextMesh)texts[3].GetComponent(typeof(TextMesh))).gameObject.SetActive(false);
-                    Destroy(((TextMesh)texts[3].GetComponent(typeof(TextMesh))).gameObject);
+                    texts[3].gameObject.SetActive(false);
+                    Destroy(texts[3].gameObject);
                 }
             if (texts[5].gameObject.activeInHierarchy)
                 if (texts[5].color.a > 0)
@@ -705,8 +705,8 @@ public class Game2ManagerScript : MonoBehaviour
                 }
                 else
                 {
-                    ((TextMesh)texts[5].GetComponent(typeof(TextMesh))).gameObject.SetActive(false);
-                    ((TextMesh)texts[6].GetComponent(typeof(TextMesh))).gameObject.SetActive(false);
+                    texts[5].gameObject.SetActive(false);
+                    texts[6].gameObject.SetActive(false);
                 }
             // Clamping the frame time to 0.1 s limits the step after a hitch. At a speed of 8,
             // that is 0.8 units, so the ball cannot skip far past a trigger.
@@ -718,17 +718,17 @@ public class Game2ManagerScript : MonoBehaviour
             // In low-quality mode a trail follows the ball instead of the particles.
             if (panoramaLow && panoramaLow.activeInHierarchy)
             {
-                Vector3 vector = spiritTrail.transform.position;
-                vector.x = spiritBall.transform.position.x;
-                spiritTrail.transform.position = vector;
-                Vector3 vector2 = spiritTrail.transform.position;
-                vector2.y = spiritBall.transform.position.y;
-                spiritTrail.transform.position = vector2;
+                Vector3 trailPosition = spiritTrail.transform.position;
+                trailPosition.x = spiritBall.transform.position.x;
+                spiritTrail.transform.position = trailPosition;
+                trailPosition = spiritTrail.transform.position;
+                trailPosition.y = spiritBall.transform.position.y;
+                spiritTrail.transform.position = trailPosition;
             }
-            Vector3 vector3 = spiritRenderer.eulerAngles;
+            Vector3 spiritAngles = spiritRenderer.eulerAngles;
             // The sprite tilts with the vertical speed: 90° plus 10° per unit per second.
-            vector3.z = 90 + (spiritBall.velocity.y * 10);
-            spiritRenderer.eulerAngles = vector3;
+            spiritAngles.z = 90 + (spiritBall.velocity.y * 10);
+            spiritRenderer.eulerAngles = spiritAngles;
             // Passing x = -5 means the ball got past the player, which ends the round. State 3
             // blocks further play until a button restarts it.
             if (spiritBall.transform.position.x < -5)
@@ -739,13 +739,13 @@ public class Game2ManagerScript : MonoBehaviour
                     Handheld.Vibrate();
                 if (isSound == 1)
                 {
-                    ((AudioSource)GetComponent(typeof(AudioSource))).clip = endAudio[score < 30 ? UnityEngine.Random.Range(0, 9) : UnityEngine.Random.Range(9, 11)];
-                    ((AudioSource)GetComponent(typeof(AudioSource))).Play();
+                    GetComponent<AudioSource>().clip = endAudio[score < 30 ? UnityEngine.Random.Range(0, 9) : UnityEngine.Random.Range(9, 11)];
+                    GetComponent<AudioSource>().Play();
                     if (score >= 30)
                         StartCoroutine(TreeAnim());
                 }
                 if (panoramaLow && panoramaLow.activeInHierarchy)
-                    ((TrailRenderer)spiritTrail.GetComponent(typeof(TrailRenderer))).gameObject.SetActive(false);
+                    spiritTrail.gameObject.SetActive(false);
                 // The best and today's scores are saved here, before the result UI is rebuilt.
                 SetBestScore(score);
                 texts[5].text = EnglishWording[0];
@@ -760,8 +760,8 @@ public class Game2ManagerScript : MonoBehaviour
                 powerupSpriteRenderer[0].sprite = isPowerUp1 ? powerupSprite[0] : powerupSprite[1];
                 powerupSpriteRenderer[1].sprite = isPowerUp2 ? powerupSprite[2] : powerupSprite[3];
                 powerupSpriteRenderer[2].sprite = isPowerUp3 ? powerupSprite[4] : powerupSprite[5];
-                ((TextMesh)texts[5].GetComponent(typeof(TextMesh))).transform.position = new Vector3(((TextMesh)texts[5].GetComponent(typeof(TextMesh))).transform.position.x, 9, ((TextMesh)texts[5].GetComponent(typeof(TextMesh))).transform.position.z);
-                ((TextMesh)texts[5].GetComponent(typeof(TextMesh))).gameObject.SetActive(true);
+                texts[5].transform.position = new Vector3(texts[5].transform.position.x, 9, texts[5].transform.position.z);
+                texts[5].gameObject.SetActive(true);
                 // The buttons start at scale 0 and are grown back by the state 0 and state 1
                 // tweens.
                 fbButton.transform.localScale = new Vector3(0, 0, 1);
@@ -817,13 +817,13 @@ public class Game2ManagerScript : MonoBehaviour
             {
                 tempVector3 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 tempVector2 = new Vector2(tempVector3.x, tempVector3.y);
-                objectSelected = Physics2D.OverlapPoint(tempVector2) ? ((Collider2D)Physics2D.OverlapPoint(tempVector2)).gameObject : null;
+                objectSelected = Physics2D.OverlapPoint(tempVector2) ? Physics2D.OverlapPoint(tempVector2).gameObject : null;
                 if (objectSelected)
                 {
                     objectDown = objectSelected;
-                    if (objectSelected == ((SpriteRenderer)menuScript.buttons[0].GetComponent(typeof(SpriteRenderer))).gameObject || objectSelected == ((SpriteRenderer)menuScript.buttons[1].GetComponent(typeof(SpriteRenderer))).gameObject)
+                    if (objectSelected == menuScript.buttons[0].gameObject || objectSelected == menuScript.buttons[1].gameObject)
                     {
-                        int tempInt = objectSelected == ((SpriteRenderer)menuScript.buttons[0].GetComponent(typeof(SpriteRenderer))).gameObject ? 0 : 1;
+                        int tempInt = objectSelected == menuScript.buttons[0].gameObject ? 0 : 1;
                         menuScript.buttons[tempInt].sprite = menuScript.sprites[tempInt * 2 + 1];
                     }
                 }
@@ -832,17 +832,17 @@ public class Game2ManagerScript : MonoBehaviour
             {
                 tempVector3 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 tempVector2 = new Vector2(tempVector3.x, tempVector3.y);
-                objectSelected = Physics2D.OverlapPoint(tempVector2) ? ((Collider2D)Physics2D.OverlapPoint(tempVector2)).gameObject : null;
+                objectSelected = Physics2D.OverlapPoint(tempVector2) ? Physics2D.OverlapPoint(tempVector2).gameObject : null;
                 // An action runs only if the press and the release land on the same collider, so
                 // dragging off a button cancels it.
                 if (objectSelected && objectDown == objectSelected)
-                    if (objectSelected == ((SpriteRenderer)menuScript.buttons[0].GetComponent(typeof(SpriteRenderer))).gameObject)
+                    if (objectSelected == menuScript.buttons[0].gameObject)
                     {
                         Time.timeScale = 1;
                         PlayerPrefs.SetInt("isBackFromGame", 1);
                         Application.LoadLevel("SelectScene");
                     }
-                    else if (objectSelected == ((SpriteRenderer)menuScript.buttons[1].GetComponent(typeof(SpriteRenderer))).gameObject)
+                    else if (objectSelected == menuScript.buttons[1].gameObject)
                     {
                         Time.timeScale = 1;
                         menuScript.gameObject.SetActive(false);
@@ -859,7 +859,7 @@ public class Game2ManagerScript : MonoBehaviour
             {
                 tempVector3 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 tempVector2 = new Vector2(tempVector3.x, tempVector3.y);
-                objectSelected = Physics2D.OverlapPoint(tempVector2) ? ((Collider2D)Physics2D.OverlapPoint(tempVector2)).gameObject : null;
+                objectSelected = Physics2D.OverlapPoint(tempVector2) ? Physics2D.OverlapPoint(tempVector2).gameObject : null;
                 if (objectSelected)
                 {
                     objectDown = objectSelected;
@@ -878,8 +878,7 @@ public class Game2ManagerScript : MonoBehaviour
                                 // The pressed shop item is scaled up 5% and moved forward in z.
                                 // The release loop restores scale 0.2 x 0.1538462 and z -1.
                                 objectSelected.transform.localScale = new Vector3(0.21f, 0.1615385f, 1);
-                                int z = -2;
-                                buyCurrencyScript.spirits[i].transform.localPosition = new Vector3(buyCurrencyScript.spirits[i].transform.localPosition.x, buyCurrencyScript.spirits[i].transform.localPosition.y, z);
+                                buyCurrencyScript.spirits[i].transform.localPosition = new Vector3(buyCurrencyScript.spirits[i].transform.localPosition.x, buyCurrencyScript.spirits[i].transform.localPosition.y, -2);
                             }
                 }
                 // These are checked on press, not release, so tapping the leaderboard or the shop
@@ -932,7 +931,7 @@ public class Game2ManagerScript : MonoBehaviour
             {
                 tempVector3 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 tempVector2 = new Vector2(tempVector3.x, tempVector3.y);
-                objectSelected = Physics2D.OverlapPoint(tempVector2) ? ((Collider2D)Physics2D.OverlapPoint(tempVector2)).gameObject : null;
+                objectSelected = Physics2D.OverlapPoint(tempVector2) ? Physics2D.OverlapPoint(tempVector2).gameObject : null;
                 if (objectSelected && objectDown == objectSelected)
                     if (objectSelected == fbButton)
                         FBPressed();
@@ -1025,8 +1024,7 @@ public class Game2ManagerScript : MonoBehaviour
                 for (i = 0; i < 8; i++)
                 {
                     buyCurrencyScript.spirits[i].transform.localScale = new Vector3(0.2f, 0.1538462f, 1);
-                    int z = -1;
-                    buyCurrencyScript.spirits[i].transform.localPosition = new Vector3(buyCurrencyScript.spirits[i].transform.localPosition.x, buyCurrencyScript.spirits[i].transform.localPosition.y, z);
+                    buyCurrencyScript.spirits[i].transform.localPosition = new Vector3(buyCurrencyScript.spirits[i].transform.localPosition.x, buyCurrencyScript.spirits[i].transform.localPosition.y, -1);
                 }
                 objectSelected = null;
             }
@@ -1052,10 +1050,9 @@ public class Game2ManagerScript : MonoBehaviour
         ballSpeedFloor = isPowerUp1 ? 0 : 5;
         // Power-up 2 enlarges the player to 1.2. The jump check in CheckInput uses a matching
         // height limit for each of the two scales.
-        float f1 = !isPowerUp2 ? 1f : 1.2f;
-        pocong.localScale = new Vector3(f1, pocong.localScale.y, pocong.localScale.z);
+        pocong.localScale = new Vector3(!isPowerUp2 ? 1f : 1.2f, pocong.localScale.y, pocong.localScale.z);
         pocong.localScale = new Vector3(pocong.localScale.x, pocong.localScale.x, pocong.localScale.z);
-        tiangScript.TiangBangun((isPowerUp3 ? 1 : 0) != 0, isSetPanoramaLow);
+        tiangScript.TiangBangun(isPowerUp3, isSetPanoramaLow);
         spiritBall.isKinematic = false;
         // A continue keeps its score because the old score is passed in as the starting value. A
         // fresh game passes 0.
@@ -1091,7 +1088,7 @@ public class Game2ManagerScript : MonoBehaviour
 
     public void FBPressed()
     {
-        string[] cb = 
+        string[] wording = 
         {
             "Look I got " + score + " in COPONG game, the PONG of graveyard! It's not best, but I've seen worse",
             "Getting better here! Got " + score + " in COPONG game, the PONG of graveyard!",
@@ -1103,9 +1100,9 @@ public class Game2ManagerScript : MonoBehaviour
         if (isVibrate == 1)
             Handheld.Vibrate();
         if (EncryptedPlayerPrefs.GetString("userId", "") == "")
-            gameObject.SendMessage("GetFBScore", cb[(score < 6 ? 0 : (score < 11 ? 1 : (score < 21 ? 2 : (score < 41 ? 3 : 4))))]);
+            gameObject.SendMessage("GetFBScore", wording[(score < 6 ? 0 : (score < 11 ? 1 : (score < 21 ? 2 : (score < 41 ? 3 : 4))))]);
         else
-            gameObject.SendMessage("PostFB", cb[(score < 6 ? 0 : (score < 11 ? 1 : (score < 21 ? 2 : (score < 41 ? 3 : 4))))]);
+            gameObject.SendMessage("PostFB", wording[(score < 6 ? 0 : (score < 11 ? 1 : (score < 21 ? 2 : (score < 41 ? 3 : 4))))]);
     }
 
     public void LBPressed()
@@ -1145,8 +1142,8 @@ public class Game2ManagerScript : MonoBehaviour
             kuntilanakScript[0].Showtime(1, 1, 1);
             if (isSound == 1)
             {
-                ((KuntilanakScript)kuntilanakScript[0].GetComponent(typeof(KuntilanakScript))).GetComponent<AudioSource>().clip = kuntilanakAudio[0];
-                ((KuntilanakScript)kuntilanakScript[0].GetComponent(typeof(KuntilanakScript))).GetComponent<AudioSource>().Play();
+                kuntilanakScript[0].GetComponent<AudioSource>().clip = kuntilanakAudio[0];
+                kuntilanakScript[0].GetComponent<AudioSource>().Play();
             }
         }
         else if (photoBomb == 1 || whatTheme == theme.FRIDAYTHE13TH || whatTheme == theme.THE13TH)
@@ -1188,8 +1185,7 @@ public class Game2ManagerScript : MonoBehaviour
         // Only a continue offer whose bar has not run out comes back.
         if (score > 0 && barFull.localScale.x > 0)
         {
-            float f1 = 1.6f;
-            barFull.localScale = new Vector3(f1, barFull.localScale.y, barFull.localScale.z);
+            barFull.localScale = new Vector3(1.6f, barFull.localScale.y, barFull.localScale.z);
             continueButton.gameObject.SetActive(true);
         }
         if (photoBomb == 0)
@@ -1234,15 +1230,15 @@ public class Game2ManagerScript : MonoBehaviour
     {
         if (isShow)
         {
-            string[] EnglishText = { "You better RATE us now or\nyou'll dream playing PONG!", "Keep Copong happy,\nplease RATE us", "You seems to like\nCOPONG game,\nplease RATE us please :D", "Don't wake up in\ngraveyard playing PONG,\njust RATE us now!" };
-            string[] IndonesianText = { "Kamu sebaiknya memberikan\nCopong RATE atau\nkamu akan mimpikan Pocong!", "Buat si Copong senang,\nberikan RATE kamu", "Kamu sepertinya suka\ngame COPONG,\ntolong, berikan RATE :D", "Jangan sampai mimpi\ndi kuburan sama si Copong,\nberikan RATE sekarang!" };
-            string[] RateText = Application.systemLanguage != SystemLanguage.Indonesian ? EnglishText : IndonesianText;
+            string[] EnglishRateWording = { "You better RATE us now or\nyou'll dream playing PONG!", "Keep Copong happy,\nplease RATE us", "You seems to like\nCOPONG game,\nplease RATE us please :D", "Don't wake up in\ngraveyard playing PONG,\njust RATE us now!" };
+            string[] IndonesianRateWording = { "Kamu sebaiknya memberikan\nCopong RATE atau\nkamu akan mimpikan Pocong!", "Buat si Copong senang,\nberikan RATE kamu", "Kamu sepertinya suka\ngame COPONG,\ntolong, berikan RATE :D", "Jangan sampai mimpi\ndi kuburan sama si Copong,\nberikan RATE sekarang!" };
+            string[] rateWording = Application.systemLanguage != SystemLanguage.Indonesian ? EnglishRateWording : IndonesianRateWording;
             // A time scale of exactly 0 pauses play and tells the Escape handler that this dialog
             // is open.
             Time.timeScale = 0;
             tirai.material.color = new Color(0.05f, 0.05f, 0.05f, 0.95f);
             tirai.gameObject.SetActive(true);
-            texts[8].text = RateText[UnityEngine.Random.Range(0, 4)];
+            texts[8].text = rateWording[UnityEngine.Random.Range(0, 4)];
             texts[8].gameObject.SetActive(true);
             rateButton.SetActive(true);
             laterButton.SetActive(true);
@@ -1266,8 +1262,8 @@ public class Game2ManagerScript : MonoBehaviour
                 kuntilanakScript[1].isReady = false;
                 if (isSound == 1)
                 {
-                    ((KuntilanakScript)kuntilanakScript[1].GetComponent(typeof(KuntilanakScript))).GetComponent<AudioSource>().clip = kuntilanakAudio[1];
-                    ((KuntilanakScript)kuntilanakScript[1].GetComponent(typeof(KuntilanakScript))).GetComponent<AudioSource>().Play();
+                    kuntilanakScript[1].GetComponent<AudioSource>().clip = kuntilanakAudio[1];
+                    kuntilanakScript[1].GetComponent<AudioSource>().Play();
                 }
                 for (int i = 1; i <= 10; i++)
                 {
@@ -1368,7 +1364,6 @@ public class Game2ManagerScript : MonoBehaviour
 
     public void OnTrig(int layer)
     {
-        int tempInt;
         // Return triggers only act on a ball coming back (ballSpeed < 0). They send it toward the
         // tree again with fresh speeds.
         if (layer == 9)
@@ -1378,7 +1373,7 @@ public class Game2ManagerScript : MonoBehaviour
                 SetBallSpeed();
                 spiritBall.transform.localScale = new Vector3(Mathf.Abs(spiritBall.transform.localScale.x), spiritBall.transform.localScale.y, spiritBall.transform.localScale.z);
                 if (isSound == 1)
-                    ((TiangScript)tiangScript.GetComponent(typeof(TiangScript))).GetComponent<AudioSource>().Play();
+                    tiangScript.GetComponent<AudioSource>().Play();
                 tiangScript.TiangJatuh();
             }
         }
@@ -1401,7 +1396,7 @@ public class Game2ManagerScript : MonoBehaviour
                 // The post-increment means this round's scale uses scoreAcc from before the hit.
                 // For example, scoreAcc 50 gives 0.1 on a normal day and 0.25 on a Friday. The
                 // figure grows by one with every scored return and carries over between rounds.
-                float scaleKunti = (tempInt = scoreAcc++) * (whatTheme == theme.FRIDAY ? 0.005f : 0.002f);
+                float scaleKunti = scoreAcc++ * (whatTheme == theme.FRIDAY ? 0.005f : 0.002f);
                 kuntilanakScript[2].Showtime(scaleKunti, scaleKunti, scaleKunti);
             }
         }
@@ -1474,7 +1469,7 @@ public class Game2ManagerScript : MonoBehaviour
 
     public void GetFBScoreReturn(string jsonString)
     {
-        bool isApp = true;
+        bool isSentScore = true;
         Dictionary<string, object> dict = Json.Deserialize(jsonString) as Dictionary<string, object>;
         List<object> data = dict["data"] as List<object>;
         for (int i = 0; i < data.Count; i++)
@@ -1486,7 +1481,7 @@ public class Game2ManagerScript : MonoBehaviour
             // best, and a lower one is overwritten by posting the local best.
             if (appId == "YOUR_FACEBOOK_APP_ID")
             {
-                isApp = false;
+                isSentScore = false;
                 dict3 = dict2["user"] as Dictionary<string, object>;
                 fbScore = Convert.ToInt32(dict2["score"]);
                 EncryptedPlayerPrefs.SetString("userId", (dict3["id"] as string));
@@ -1498,7 +1493,7 @@ public class Game2ManagerScript : MonoBehaviour
             }
         }
         // If this game has no entry yet, the local best is posted.
-        if (isApp)
+        if (isSentScore)
             gameObject.SendMessage("PostFBScore", scoreBest.ToString());
     }
 
@@ -1548,29 +1543,29 @@ public class Game2ManagerScript : MonoBehaviour
             isSetPanoramaLow = false;
             tirai.material.color = new Color(0.57f, 0.28f, 0.86f, 1);
             tirai.gameObject.SetActive(true);
-            ((ParticleSystem)spiritParticle.GetComponent(typeof(ParticleSystem))).gameObject.SetActive(false);
-            ((TrailRenderer)spiritTrail.GetComponent(typeof(TrailRenderer))).gameObject.SetActive(true);
+            spiritParticle.gameObject.SetActive(false);
+            spiritTrail.gameObject.SetActive(true);
             // The short wait lets the curtain cover the swap before the normal panorama is
             // destroyed.
             yield return new WaitForSeconds(0.1f);
-            ((Panorama2Script)panoramaScript.GetComponent(typeof(Panorama2Script))).gameObject.SetActive(false);
+            panoramaScript.gameObject.SetActive(false);
             panoramaLow.SetActive(true);
-            Destroy(((ParticleSystem)spiritParticle.GetComponent(typeof(ParticleSystem))).gameObject);
-            Destroy(((Panorama2Script)panoramaScript.GetComponent(typeof(Panorama2Script))).gameObject);
+            Destroy(spiritParticle.gameObject);
+            Destroy(panoramaScript.gameObject);
         }
         else if (start == "2")
         {
-            ((ParticleSystem)spiritParticle.GetComponent(typeof(ParticleSystem))).gameObject.SetActive(false);
-            ((TrailRenderer)spiritTrail.GetComponent(typeof(TrailRenderer))).gameObject.SetActive(true);
-            ((Panorama2Script)panoramaScript.GetComponent(typeof(Panorama2Script))).gameObject.SetActive(false);
+            spiritParticle.gameObject.SetActive(false);
+            spiritTrail.gameObject.SetActive(true);
+            panoramaScript.gameObject.SetActive(false);
             panoramaLow.SetActive(true);
-            Destroy(((ParticleSystem)spiritParticle.GetComponent(typeof(ParticleSystem))).gameObject);
-            Destroy(((Panorama2Script)panoramaScript.GetComponent(typeof(Panorama2Script))).gameObject);
+            Destroy(spiritParticle.gameObject);
+            Destroy(panoramaScript.gameObject);
         }
         else if (start == "3")
         {
             Destroy(panoramaLow);
-            Destroy(((TrailRenderer)spiritTrail.GetComponent(typeof(TrailRenderer))).gameObject);
+            Destroy(spiritTrail.gameObject);
         }
     }
 
@@ -1598,7 +1593,7 @@ public class Game2ManagerScript : MonoBehaviour
         // Only the first idle slot of the 10-object pool is used. If all 10 are busy, nothing is
         // shown.
         for (int i = 0; i < 10; i++)
-            if (!((PlusMinusScript)plusMinusScript[i].GetComponent(typeof(PlusMinusScript))).gameObject.activeInHierarchy)
+            if (!plusMinusScript[i].gameObject.activeInHierarchy)
             {
                 StartCoroutine(plusMinusScript[i].Init(isPlus, posFrom, posTo, delay));
                 break;
@@ -1610,12 +1605,12 @@ public class Game2ManagerScript : MonoBehaviour
         // One minus marker is shown per doubling of the cost. For example, cost 2 shows 1 marker,
         // 4 shows 2, and 8 shows 3. Markers are taken from slot 9 downward, 0.1 s apart, without
         // checking whether a slot is busy. There are never more than 10.
-        int a = 2;
+        int continueTemp = 2;
         for (int i = 0; i < 10; i++)
         {
             StartCoroutine(plusMinusScript[9 - i].Init(false, posFrom, posTo, i * 0.1f));
-            if (a < continueCost)
-                a *= 2;
+            if (continueTemp < continueCost)
+                continueTemp *= 2;
             else
                 break;
         }
@@ -1625,7 +1620,7 @@ public class Game2ManagerScript : MonoBehaviour
     {
         // Plus markers share the same 10-slot pool and are dropped silently when it is full.
         for (int i = 0; i < 10; i++)
-            if (!((PlusMinusScript)plusMinusScript[i].GetComponent(typeof(PlusMinusScript))).gameObject.activeInHierarchy)
+            if (!plusMinusScript[i].gameObject.activeInHierarchy)
             {
                 StartCoroutine(plusMinusScript[i].Init(true, posFrom, posTo, 0));
                 break;

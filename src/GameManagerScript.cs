@@ -195,18 +195,18 @@ public class GameManagerScript : MonoBehaviour {
 			plusMinusScript[i] = plusMinus[i].GetComponent<PlusMinusScript>();
 		}
 	}
-	public void SetScore(int param1) {
-		score = param1;
+	public void SetScore(int newScore) {
+		score = newScore;
 		texts[0].text = "" + score;
 	}
 	/// <summary>
 	/// Returns 0 if nothing improved, 1 for a new all-time best, or 2 whenever today's best
 	/// improved. A new all-time best that is also today's best therefore returns 2.
 	/// </summary>
-	public int SetBestScore(int param1) {
+	public int SetBestScore(int newScore) {
 		int returnInt = 0;
-		if(scoreBest < param1) {
-			scoreBest = param1;
+		if(scoreBest < newScore) {
+			scoreBest = newScore;
 			EncryptedPlayerPrefs.SetInt("scoreBest", scoreBest);
 			// A new best triggers a Facebook score sync through SendMessage, so a receiver for
 			// GetFBScore must exist on this object.
@@ -214,8 +214,8 @@ public class GameManagerScript : MonoBehaviour {
 			returnInt = 1;
 		}
 		texts[1].text = EnglishText[0] + "" + scoreBest;
-		if(scoreToday < param1) {
-			scoreToday = param1;
+		if(scoreToday < newScore) {
+			scoreToday = newScore;
 			EncryptedPlayerPrefs.SetInt("scoreToday", scoreToday);
 			returnInt = 2;
 		}		
@@ -353,7 +353,7 @@ public class GameManagerScript : MonoBehaviour {
 			// finish at once.
 			StartCoroutine(CheckInput());
 
-			if((bool)taScript) {
+			if(taScript) {
 				if(taScript.GetComponent<AudioSource>().volume > 0){
 					taScript.GetComponent<AudioSource>().volume -= Time.deltaTime * 0.4f;
 					if(taScript.GetComponent<AudioSource>().volume <= 0) Destroy(taScript.gameObject);
@@ -483,9 +483,8 @@ public class GameManagerScript : MonoBehaviour {
 				var newColor = texts[3].color;
 				newColor.a = f;
 				texts[3].color = newColor;
-				f = texts[3].color.a;
 				newColor = texts[4].color;
-				newColor.a = f;
+				newColor.a = texts[3].color.a;
 				texts[4].color = newColor;
 			} else {
 				texts[3].gameObject.SetActive(false);
@@ -496,21 +495,17 @@ public class GameManagerScript : MonoBehaviour {
 				var newColor = texts[5].color;
 				newColor.a = f;
 				texts[5].color = newColor;
-				f = texts[5].color.a;
 				newColor = texts[6].color;
-				newColor.a = f;
+				newColor.a = texts[5].color.a;
 				texts[6].color = newColor;
-				f = texts[5].color.a;
 				newColor = powerupSpriteRenderer[0].color;
-				newColor.a = f;
+				newColor.a = texts[5].color.a;
 				powerupSpriteRenderer[0].color = newColor;
-				f = texts[5].color.a;
 				newColor = powerupSpriteRenderer[1].color;
-				newColor.a = f;
+				newColor.a = texts[5].color.a;
 				powerupSpriteRenderer[1].color = newColor;
-				f = texts[5].color.a;
 				newColor = powerupSpriteRenderer[2].color;
-				newColor.a = f;
+				newColor.a = texts[5].color.a;
 				powerupSpriteRenderer[2].color = newColor;
 			} else {
 				texts[5].gameObject.SetActive(false);
@@ -518,10 +513,8 @@ public class GameManagerScript : MonoBehaviour {
 			}
 			spiritBall.transform.Translate(ballSpeed * Mathf.Clamp(Time.deltaTime, 0, 0.1f), 0, 0);
 			if(panoramaLow && panoramaLow.activeInHierarchy) {
-				var X = spiritBall.transform.position.x;
-				spiritTrail.transform.position = new Vector3(X, spiritTrail.transform.position.y, spiritTrail.transform.position.z);
-				var Y = spiritBall.transform.position.y;
-				spiritTrail.transform.position = new Vector3(spiritTrail.transform.position.x, Y, spiritTrail.transform.position.z);
+				spiritTrail.transform.position = new Vector3(spiritBall.transform.position.x, spiritTrail.transform.position.y, spiritTrail.transform.position.z);
+				spiritTrail.transform.position = new Vector3(spiritTrail.transform.position.x, spiritBall.transform.position.y, spiritTrail.transform.position.z);
 			}
 			var angle = 90 + spiritBall.velocity.y * 10;
 			spiritRenderer.eulerAngles = new Vector3(spiritRenderer.eulerAngles.x, spiritRenderer.eulerAngles.y, angle);
@@ -543,17 +536,14 @@ public class GameManagerScript : MonoBehaviour {
 				SetBestScore(score);
 				texts[5].text = EnglishWording[0];
 				texts[5].color = new Color(	texts[5].color.r, texts[5].color.g, texts[5].color.b, 1);
-				var f = texts[5].color.a;
 				var newColor = powerupSpriteRenderer[0].color;
-				newColor.a = f;
+				newColor.a = texts[5].color.a;
 				powerupSpriteRenderer[0].color = newColor;
-				f = texts[5].color.a;
 				newColor = powerupSpriteRenderer[1].color;
-				newColor.a = f;
+				newColor.a = texts[5].color.a;
 				powerupSpriteRenderer[1].color = newColor;
-				f = texts[5].color.a;
 				newColor = powerupSpriteRenderer[2].color;
-				newColor.a = f;
+				newColor.a = texts[5].color.a;
 				powerupSpriteRenderer[2].color = newColor;
 				isPowerUp1 = false;
 				isPowerUp2 = false;
@@ -1104,7 +1094,7 @@ public class GameManagerScript : MonoBehaviour {
 		leaderBoards.SetActive(true);
 		var dict = MiniJSON.Json.Deserialize(jsonString) as Dictionary<string, object>;
 		var data = dict["data"] as List<object>;
-		var www = default(WWW);
+		WWW www = null;
 		// Shows up to 5 friends, in the order returned, with names cut to 18 characters. Each
 		// avatar download waits in turn. Slot 5 is the player.
 		for(var i = 0; i < 5 && i < data.Count; i++) {
@@ -1168,10 +1158,10 @@ public class GameManagerScript : MonoBehaviour {
 	/// </summary>
 	public void EnoughSpirit(int amount) {
 		if(amount != 0) {
-			var param1 = EncryptedPlayerPrefs.GetInt("spiritCurrency", -1) - amount;
-			if(param1 < 0) param1 = 0;
-			EncryptedPlayerPrefs.SetInt("spiritCurrency", param1);
-			StartCoroutine(spiritCurrencyScript.SetContinue(param1));
+			var spiritCount = EncryptedPlayerPrefs.GetInt("spiritCurrency", -1) - amount;
+			if(spiritCount < 0) spiritCount = 0;
+			EncryptedPlayerPrefs.SetInt("spiritCurrency", spiritCount);
+			StartCoroutine(spiritCurrencyScript.SetContinue(spiritCount));
 		}
 	}
 	public void UsePlusMinus(bool isPlus, Vector3 posFrom, Vector3 posTo, float delay) {
