@@ -46,9 +46,7 @@ public class CopinkScript : MonoBehaviour {
 		transform.position = pos;
 
 		Vector3 shadowCoord = shadow.position;
-		float tempX = this.transform.position.x;
-
-		shadowCoord.x = tempX;
+		shadowCoord.x = this.transform.position.x;
 		shadow.position = shadowCoord;
 
 		this.gameObject.SetActive(true);
@@ -71,9 +69,7 @@ public class CopinkScript : MonoBehaviour {
 		
 		shadow.localScale = shadowCoord;
 
-		tempPos = shadow.localScale.x;
-		
-		shadowCoord.y = tempPos;
+		shadowCoord.y = shadow.localScale.x;
 		
 		shadow.localScale = shadowCoord;
 

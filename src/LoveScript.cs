@@ -48,9 +48,8 @@ public class LoveScript : MonoBehaviour
                     Vector3 scale = transform.localScale;
                     scale.x = scaleX;
                     transform.localScale = scale;
-                    float scaleY = transform.localScale.x;
                     Vector3 scaleAfter = transform.localScale;
-                    scaleAfter.y = scaleY;
+                    scaleAfter.y = transform.localScale.x;
                     transform.localScale = scaleAfter;
                 }
                 else

@@ -150,10 +150,9 @@ public class ModeManagerScript : MonoBehaviour
                                     buttonIndex = 0;
                                 else
                                     buttonIndex = 1;
-                                int i = buttonIndex;
                                 // Sprites are stored in pairs, normal at even indices and pressed
                                 // at the next odd index.
-                                menuScript.buttons[i].sprite = menuScript.sprites[(i * 2) + 1];
+                                menuScript.buttons[buttonIndex].sprite = menuScript.sprites[(buttonIndex * 2) + 1];
                             }
                         }
                     }

@@ -138,9 +138,8 @@ public class SelectManagerScript : MonoBehaviour
 			if(tiraiState == 0)
 			{
 				//Access curtain and set their color to transparent
-				int a = 0;
 				Color c = tirai.material.color;
-				c.a = a;
+				c.a = 0;
 				tirai.material.color = c;
 				tirai.gameObject.SetActive(true);
 				tiraiState = 1;
@@ -287,15 +286,15 @@ public class SelectManagerScript : MonoBehaviour
 					objectDown = objectSelected;
 					if (objectSelected == menuScript.buttons[0].gameObject || objectSelected == menuScript.buttons[1].gameObject)
 					{
-						int a;
+						int buttonIndex;
 						if (objectSelected == menuScript.buttons[0].gameObject) 
-							a = 0;
+							buttonIndex = 0;
 						else
-							a = 1;
+							buttonIndex = 1;
 						
-						// menuScript.sprites holds pairs per button: normal at a*2 (0 or 2),
-						// pressed at a*2+1.
-						menuScript.buttons[a].sprite = menuScript.sprites[(a*2)+1];
+						// menuScript.sprites holds pairs per button: normal at buttonIndex*2 (0 or
+						// 2), pressed at buttonIndex*2+1.
+						menuScript.buttons[buttonIndex].sprite = menuScript.sprites[(buttonIndex*2)+1];
 					}
 				}
 			}

@@ -37,15 +37,13 @@ public class TiangScript : MonoBehaviour
                 // stepScale to 10.
                 if (stepPos > 1)
                 {
-                    y = -0.15f;
                     p = transform.position;
-                    p.y = y;
+                    p.y = -0.15f;
                     transform.position = p;
                     stepPos = -1;
                     stepScale = 10;
-                    float x = -3.15f;
                     p = groundParticle.transform.position;
-                    p.x = x;
+                    p.x = -3.15f;
                     groundParticle.transform.position = p;
                     groundParticle.Play();
                 }
@@ -136,9 +134,8 @@ public class TiangScript : MonoBehaviour
                 // the low-panorama flag was set.
                 if (stepScale > 19)
                 {
-                    y = 1;
                     p = transform.localScale;
-                    p.y = y;
+                    p.y = 1;
                     transform.localScale = p;
                     stepScale = -1;
                     
@@ -174,21 +171,18 @@ public class TiangScript : MonoBehaviour
         if (isUp)
         {
             transform.rotation = Quaternion.identity;
-            float y = 4;
             Vector3 p = transform.position;
-            p.y = y;
+            p.y = 4;
             transform.position = p;
             stepPos = 0;
-            y = 0;
             p = transform.localScale;
-            p.y = y;
+            p.y = 0;
             transform.localScale = p;
             stepScale = 0;
             // -1 cancels any topple in progress so the pole does not rotate while rising.
             stepRotate = -1;
-            y = 0;
             Color c = glow.color;
-            c.a = y;
+            c.a = 0;
             glow.color = c;
             stepGlow = -1;
             isSetPanoramaLow = isLow;
@@ -207,22 +201,19 @@ public class TiangScript : MonoBehaviour
         int i = 0;
         while (i < 4)
         {
-            float y = 0.8f;
             Color c = glow.color;
-            c.a = y;
+            c.a = 0.8f;
             glow.color = c;
             yield return new WaitForSeconds(0.1f);
-            y = 0;
             c = glow.color;
-            c.a = y;
+            c.a = 0;
             glow.color = c;
             yield return new WaitForSeconds(0.6f - i * 0.1f);
             i++;
         }
 
-        float finalAlpha = 0.8f;
         Color finalColor = glow.color;
-        finalColor.a = finalAlpha;
+        finalColor.a = 0.8f;
         glow.color = finalColor;
     }
 

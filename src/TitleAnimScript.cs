@@ -272,8 +272,7 @@ public class TitleAnimScript : MonoBehaviour
 
 										// pong copies co's height so the two move as a single
 										// unit.
-										_tempFloat = co.transform.localPosition.y;
-										pong.transform.localPosition = new Vector3(pong.transform.localPosition.x, _tempFloat, pong.transform.localPosition.z);
+										pong.transform.localPosition = new Vector3(pong.transform.localPosition.x, co.transform.localPosition.y, pong.transform.localPosition.z);
 
 										_tempFloat = Mathf.Lerp(-2.7f, -1.5f, tempFloat);
 										head.transform.localPosition = new Vector3(head.transform.localPosition.x, _tempFloat, head.transform.localPosition.z);
@@ -285,8 +284,7 @@ public class TitleAnimScript : MonoBehaviour
 										float _tempFloat = Mathf.Lerp(-2.9f, -2.8f, tempFloat);
 										co.transform.localPosition = new Vector3(co.transform.localPosition.x, _tempFloat, co.transform.localPosition.z);
 
-										_tempFloat = co.transform.localPosition.y;
-										pong.transform.localPosition = new Vector3(pong.transform.localPosition.x, _tempFloat, pong.transform.localPosition.z);
+										pong.transform.localPosition = new Vector3(pong.transform.localPosition.x, co.transform.localPosition.y, pong.transform.localPosition.z);
 
 										_tempFloat = Mathf.Lerp(-1.5f, -2.55f, tempFloat);
 										head.transform.localPosition = new Vector3(head.transform.localPosition.x, _tempFloat, head.transform.localPosition.z);
@@ -313,8 +311,7 @@ public class TitleAnimScript : MonoBehaviour
 											float _tempFloat = Mathf.Lerp(-2.8f, -2.7f, tempFloat);
 											co.transform.localPosition = new Vector3(co.transform.localPosition.x, _tempFloat, co.transform.localPosition.z);
 
-											_tempFloat = co.transform.localPosition.y;
-											pong.transform.localPosition = new Vector3(pong.transform.localPosition.x, _tempFloat, pong.transform.localPosition.z);
+											pong.transform.localPosition = new Vector3(pong.transform.localPosition.x, co.transform.localPosition.y, pong.transform.localPosition.z);
 
 											_tempFloat = Mathf.Lerp(-2.7f, -1.5f, tempFloat);
 											head.transform.localPosition = new Vector3(head.transform.localPosition.x, _tempFloat, head.transform.localPosition.z);
@@ -326,8 +323,7 @@ public class TitleAnimScript : MonoBehaviour
 											float _tempFloat = Mathf.Lerp(-2.7f, -2.6f, tempFloat);
 											co.transform.localPosition = new Vector3(co.transform.localPosition.x, _tempFloat, co.transform.localPosition.z);
 
-											_tempFloat = co.transform.localPosition.y;
-											pong.transform.localPosition = new Vector3(pong.transform.localPosition.x, _tempFloat, pong.transform.localPosition.z);
+											pong.transform.localPosition = new Vector3(pong.transform.localPosition.x, co.transform.localPosition.y, pong.transform.localPosition.z);
 
 											_tempFloat = Mathf.Lerp(-1.5f, -2.4f, tempFloat);
 											head.transform.localPosition = new Vector3(head.transform.localPosition.x, _tempFloat, head.transform.localPosition.z);
@@ -388,38 +384,32 @@ public class TitleAnimScript : MonoBehaviour
 														// keep their lower value.
 														if (tirai.material.color.a < telrono.material.color.a)
 														{
-															_tempFloat = tirai.material.color.a;
-															telrono.material.color = new Color(telrono.material.color.r, telrono.material.color.g, telrono.material.color.b, _tempFloat);
+															telrono.material.color = new Color(telrono.material.color.r, telrono.material.color.g, telrono.material.color.b, tirai.material.color.a);
 														}
 
 														if (tirai.material.color.a < textPresent.color.a)
 														{
-															_tempFloat = tirai.material.color.a;
-															textPresent.color = new Color(textPresent.color.r, textPresent.color.g, textPresent.color.b, _tempFloat);
+															textPresent.color = new Color(textPresent.color.r, textPresent.color.g, textPresent.color.b, tirai.material.color.a);
 														}
 
 														if (tirai.material.color.a < co.material.color.a)
 														{
-															_tempFloat = tirai.material.color.a;
-															co.material.color = new Color(co.material.color.r, co.material.color.g, co.material.color.b, _tempFloat);
+															co.material.color = new Color(co.material.color.r, co.material.color.g, co.material.color.b, tirai.material.color.a);
 														}
 
 														if (tirai.material.color.a < head.material.color.a)
 														{
-															_tempFloat = tirai.material.color.a;
-															head.material.color = new Color(head.material.color.r, head.material.color.g, head.material.color.b, _tempFloat);
+															head.material.color = new Color(head.material.color.r, head.material.color.g, head.material.color.b, tirai.material.color.a);
 														}
 
 														if (tirai.material.color.a < pong.material.color.a)
 														{
-															_tempFloat = tirai.material.color.a;
-															pong.material.color = new Color(pong.material.color.r, pong.material.color.g, pong.material.color.b, _tempFloat);
+															pong.material.color = new Color(pong.material.color.r, pong.material.color.g, pong.material.color.b, tirai.material.color.a);
 														}
 
 														if (tirai.material.color.a < sperm.material.color.a)
 														{
-															_tempFloat = tirai.material.color.a;
-															sperm.material.color = new Color(sperm.material.color.r, sperm.material.color.g, sperm.material.color.b, _tempFloat);
+															sperm.material.color = new Color(sperm.material.color.r, sperm.material.color.g, sperm.material.color.b, tirai.material.color.a);
 														}
 
 														if (isMobomarket)
@@ -427,11 +417,9 @@ public class TitleAnimScript : MonoBehaviour
 															// Uses the logo's alpha, which was just capped to
 															// tirai's alpha, so both badges fade together with
 															// the logo.
-															_tempFloat = telrono.material.color.a;
-															mobomarket.material.color = new Color(mobomarket.material.color.r, mobomarket.material.color.g, mobomarket.material.color.b, _tempFloat);
+															mobomarket.material.color = new Color(mobomarket.material.color.r, mobomarket.material.color.g, mobomarket.material.color.b, telrono.material.color.a);
 
-															_tempFloat = telrono.material.color.a;
-															baidu.material.color = new Color(baidu.material.color.r, baidu.material.color.g, baidu.material.color.b, _tempFloat);
+															baidu.material.color = new Color(baidu.material.color.r, baidu.material.color.g, baidu.material.color.b, telrono.material.color.a);
 														}
 													}
 													else
