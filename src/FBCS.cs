@@ -71,11 +71,11 @@ public class FBCS : MonoBehaviour {
 			}
 		}
 		else if (scoreTemp == "-5"){
-			Facebook.instance.graphRequest("me/scores", HTTPVerb.GET, GetFBScoreHandler2);
+			Facebook.instance.graphRequest("me/scores", HTTPVerb.GET, GetFBScoreThenFriendsHandler);
 		}
 		else{
 			score = scoreTemp;
-			Facebook.instance.graphRequest("me/scores", HTTPVerb.GET, GetFBScoreHandler3);
+			Facebook.instance.graphRequest("me/scores", HTTPVerb.GET, GetFBScoreThenPostHandler);
 		}
 	}
 
@@ -88,7 +88,7 @@ public class FBCS : MonoBehaviour {
 		}
 	}
 
-	private void GetFBScoreHandler2(string error, object result){
+	private void GetFBScoreThenFriendsHandler(string error, object result){
 		if (error != null){
 			ErrorHandler(error);
 		}
@@ -98,7 +98,7 @@ public class FBCS : MonoBehaviour {
 		}
 	}
 
-	private void GetFBScoreHandler3(string error, object result){
+	private void GetFBScoreThenPostHandler(string error, object result){
 		if (error != null){
 			ErrorHandler(error);
 		}
@@ -136,10 +136,9 @@ public class FBCS : MonoBehaviour {
 			if (attempt < 3){
 				refresh = Time.time;
 				var permis = FacebookAndroid.getSessionPermissions();
-				// 4 is the length of permission. A null list uses no attempt, so it is checked
-				// again 5 seconds later.
-				if (permis == null || permis.Count < 4){
-					if (permis != null && permis.Count < 4){
+				// A null list uses no attempt, so it is checked again 5 seconds later.
+				if (permis == null || permis.Count < permission.Length){
+					if (permis != null && permis.Count < permission.Length){
 						attempt++;
 						FacebookAndroid.reauthorizeWithPublishPermissions(permission, FacebookSessionDefaultAudience.Friends);
 					}
