@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>GameScene: the intro, rounds, continue, power-ups and the back key (G1-G4, G14).</summary>
+/// <summary>GameScene: the intro, rounds, continue, power-ups and the back key.</summary>
 public class GameRoundTests
 {
 	// Past the intro and the ball's fade-in, a tap starts a round; a second passes so that the

@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// GameScene around the rounds: shop, share, leaderboard, screenshot, toggles, rate prompt, free
-/// video, themes, low detail and ads (G5-G13, G15), and the rules they rest on.
+/// video, themes, low detail and ads, and the rules they rest on.
 /// </summary>
 public class GameSceneExtrasTests
 {
