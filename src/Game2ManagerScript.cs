@@ -380,8 +380,8 @@ public class Game2ManagerScript : MonoBehaviour
             // alpha 0.4, while y ≥ 4.4 gives 0.1 and 0.2875.
             spiritShadow.localScale = new Vector3(0.1f + Mathf.Clamp((4.4f - spiritBall.transform.position.y) / 13, 0, 0.3f), spiritShadow.localScale.y, spiritShadow.localScale.z);
             spiritShadow.localScale = new Vector3(spiritShadow.localScale.x, spiritShadow.localScale.x, spiritShadow.localScale.z);
-            float f1 = 0.25f + spiritShadow.localScale.x * 0.375f;
-            spiritShadow.GetComponent<Renderer>().material.color = new Color(spiritShadow.GetComponent<Renderer>().material.color.r, spiritShadow.GetComponent<Renderer>().material.color.g, spiritShadow.GetComponent<Renderer>().material.color.b, f1);
+            float alpha = 0.25f + spiritShadow.localScale.x * 0.375f;
+            spiritShadow.GetComponent<Renderer>().material.color = new Color(spiritShadow.GetComponent<Renderer>().material.color.r, spiritShadow.GetComponent<Renderer>().material.color.g, spiritShadow.GetComponent<Renderer>().material.color.b, alpha);
         }
         else
             spiritShadow.GetComponent<Renderer>().material.color = new Color(spiritShadow.GetComponent<Renderer>().material.color.r, spiritShadow.GetComponent<Renderer>().material.color.g, spiritShadow.GetComponent<Renderer>().material.color.b, spiritRenderer.GetComponent<Renderer>().material.color.a);
@@ -389,26 +389,26 @@ public class Game2ManagerScript : MonoBehaviour
         // is never in the future, so type 0 runs again on the next frame.
         if (miscSoundTimer >= 0 && Time.timeSinceLevelLoad - miscSoundTimer > 0)
         {
-            int i = 0;
-            float f1 = 0;
+            int type = 0;
+            float timer = 0;
             if (miscSoundType == 0)
             {
                 if (whatTheme == theme.FRIDAYTHE13TH || whatTheme == theme.THE13TH || whatTheme == theme.FRIDAY)
-                    i = UnityEngine.Random.Range(2, 4);
+                    type = UnityEngine.Random.Range(2, 4);
                 else
                 {
                     // Type 1 has no branch below, so it is folded into 0, which just waits again.
                     // Outside the 13th and Friday themes, 0 comes up half the time. On those
                     // themes, only the sounding types 2 and 3 are picked.
-                    i = UnityEngine.Random.Range(0, 4);
-                    if (i == 1)
-                        i = 0;
+                    type = UnityEngine.Random.Range(0, 4);
+                    if (type == 1)
+                        type = 0;
                 }
                 miscSoundTween = UnityEngine.Random.Range(60, 120);
                 // When the chain before this reset the timer to 0, the next sound type is
                 // scheduled with no delay. Otherwise the next one waits miscSoundTween, which is
                 // 60..120 seconds.
-                SetMiscSound(miscSoundTimer == 0 ? 0 : miscSoundTween, i);
+                SetMiscSound(miscSoundTimer == 0 ? 0 : miscSoundTween, type);
             }
             else if (miscSoundType == 2)
             {
@@ -420,15 +420,15 @@ public class Game2ManagerScript : MonoBehaviour
                 // Each play spends 5 + 2/score seconds of the tween budget and waits that long
                 // before the next one. For example, score 0 is clamped to 1, which gives 7 s, and
                 // score 100 gives 5.02 s. The chain ends once the budget drops below zero.
-                f1 = 5 + 2 / Mathf.Clamp((float)score, 1, 100);
-                miscSoundTween -= f1;
+                timer = 5 + 2 / Mathf.Clamp((float)score, 1, 100);
+                miscSoundTween -= timer;
                 if (miscSoundTween < 0)
                 {
                     miscSoundTimer = 0;
                     miscSoundType = 0;
                 }
                 else
-                    SetMiscSound(f1, 2);
+                    SetMiscSound(timer, 2);
             }
             else if (miscSoundType == 3)
             {
@@ -439,9 +439,9 @@ public class Game2ManagerScript : MonoBehaviour
                 }
                 // Types 3 and 4 alternate. Only type 4 checks the budget, so a chain always ends
                 // on a type 4 play.
-                f1 = 0.1f + 1 / Mathf.Clamp((float)score, 1, 100);
-                miscSoundTween -= f1;
-                SetMiscSound(f1, 4);
+                timer = 0.1f + 1 / Mathf.Clamp((float)score, 1, 100);
+                miscSoundTween -= timer;
+                SetMiscSound(timer, 4);
             }
             else if (miscSoundType == 4)
             {
@@ -452,15 +452,15 @@ public class Game2ManagerScript : MonoBehaviour
                 }
                 // The gap is 0.1 + 2/score seconds. For example, score 1 gives 2.1 s and score 40
                 // gives 0.15 s, so the rhythm speeds up as the score rises.
-                f1 = 0.1f + 2 / Mathf.Clamp((float)score, 1, 100);
-                miscSoundTween -= f1;
+                timer = 0.1f + 2 / Mathf.Clamp((float)score, 1, 100);
+                miscSoundTween -= timer;
                 if (miscSoundTween < 0)
                 {
                     miscSoundTimer = 0;
                     miscSoundType = 0;
                 }
                 else
-                    SetMiscSound(f1, 3);
+                    SetMiscSound(timer, 3);
             }
         }
     }

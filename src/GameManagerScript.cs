@@ -286,8 +286,8 @@ public class GameManagerScript : MonoBehaviour {
 			// 4.4. Its alpha follows, 0.25 + 0.375 × width.
 			spiritShadow.localScale = new Vector3(0.1f + Mathf.Clamp((4.4f - spiritBall.transform.position.y) / 13, 0, 0.3f), spiritShadow.localScale.y, spiritShadow.localScale.z);
 			spiritShadow.localScale = new Vector3(spiritShadow.localScale.x, spiritShadow.localScale.x, spiritShadow.localScale.z);
-			float f = 0.25f + spiritShadow.localScale.x * 0.375f;
-			spiritShadow.GetComponent<Renderer>().material.color = new Color(spiritShadow.GetComponent<Renderer>().material.color.r, spiritShadow.GetComponent<Renderer>().material.color.g, spiritShadow.GetComponent<Renderer>().material.color.b, f);
+			float alpha = 0.25f + spiritShadow.localScale.x * 0.375f;
+			spiritShadow.GetComponent<Renderer>().material.color = new Color(spiritShadow.GetComponent<Renderer>().material.color.r, spiritShadow.GetComponent<Renderer>().material.color.g, spiritShadow.GetComponent<Renderer>().material.color.b, alpha);
 		} else {
 			spiritShadow.GetComponent<Renderer>().material.color = new Color(spiritShadow.GetComponent<Renderer>().material.color.r, spiritShadow.GetComponent<Renderer>().material.color.g, spiritShadow.GetComponent<Renderer>().material.color.b, spiritRenderer.GetComponent<Renderer>().material.color.a);
 		}
